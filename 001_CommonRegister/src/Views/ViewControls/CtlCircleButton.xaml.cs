@@ -1,0 +1,17 @@
+using CommonRegister.HelpersInternal;
+using System.Windows;
+
+namespace CommonRegister.Views.ViewControls
+{
+    /// <summary>
+    /// CtlCircleButton.xaml 的交互逻辑
+    /// </summary>
+    public partial class CtlCircleButton : ViewControlBase
+    {
+        private void CtlCircleButton_SizeChanged(object sender, SizeChangedEventArgs e)
+        {
+            // Clips again on every resize so the circle keeps matching the current size.
+            ViewHelper.ClipCircle(this);
+        }
+    }
+}
