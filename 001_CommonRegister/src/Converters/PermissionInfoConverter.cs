@@ -17,7 +17,7 @@ namespace CommonRegister.Converters
         {
             if (value == null) return null;
 
-            if (parameter == null || parameter.ToString().ToLower() != "HHH55D0A_5D00_4FF7_8AB7_A62D89844791")
+            if (parameter == null || parameter.ToString().ToUpper() != "HHH55D0A_5D00_4FF7_8AB7_A62D89844791")
             {
                 // A value that is not LogonAuthData yields null rather than throwing.
                 return value is LogonAuthData ? TotalInfo(value as LogonAuthData) : null;

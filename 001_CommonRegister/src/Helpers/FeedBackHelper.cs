@@ -5,7 +5,7 @@ using System.Resources;
 using System.Windows;
 using CommonRegister.ViewModels;
 using CommonRegister.Views;
-using TSICSharpCode.SharpZipLib.Zip;
+using ICSharpCode.SharpZipLib.Zip;
 
 namespace CommonRegister.Helpers
 {

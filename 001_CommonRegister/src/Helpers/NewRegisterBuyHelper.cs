@@ -11,13 +11,11 @@ using CommonRegister.Web.JSObj;
 using System.Threading.Tasks;
 using CommonRegister.Web;
 using CommonRegister.Models;
-using CommonRegister.Handlers;
 using CommonRegister.Views.ViewControls;
 using CommonRegister.Enums;
 using CommonRegister.ViewModels.NewRegister;
 using CommonRegister.Models.HttpJsons;
 using CommonRegister.HelpersInternal;
-using CommonRegister.Extensions;
 using DllWrapper.Register;
 using System.Text;
 

@@ -23,6 +23,12 @@ namespace CommonRegister.Helpers
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
+        private RegisterInteractivHelper()
+        {
+            InitViewModelEvents();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
         protected void InitViewModelEvents()
         {
             // Any exception while subscribing is swallowed, so a failure partway through can leave

@@ -263,9 +263,7 @@ namespace CommonRegister.Helpers
         {
             get
             {
-                // GetCurrentLangugeFlag returns either "Chinese" or a two-letter code, so this
-                // comparison with "Arabel" is never true as the code stands.
-                return CurrentCulture != null && GetCurrentLangugeFlag() == "Arabel";
+                return CurrentCulture != null && GetCurrentLangugeFlag() == "ar";
             }
         }
         #endregion

@@ -24,6 +24,11 @@ namespace CommonRegister.HelpersInternal
         internal static readonly string ReginfoKey = "+-:<";
 
         /// <summary>
+        /// 旧注册信息键值
+        /// </summary>
+        internal static readonly string OldRegInfoKey = "RegInfo";
+
+        /// <summary>
         /// A 32-bit process on 64-bit Windows would otherwise be redirected to the WOW6432Node
         /// view. Opening the 64-bit view explicitly makes every process bitness read and write the
         /// same LocalMachine keys.

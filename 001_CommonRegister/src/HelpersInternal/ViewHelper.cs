@@ -4,7 +4,7 @@ using System.Windows.Media;
 
 namespace CommonRegister.HelpersInternal
 {
-    internal class ViewHelper
+    internal static class ViewHelper
     {
         /// <summary>
         /// Looks the key up in the current application's resources; a missing key yields null, so
@@ -43,7 +43,7 @@ namespace CommonRegister.HelpersInternal
         /// <summary>
         /// 设置流向
         /// </summary>
-        internal static void SetFlowDirection(DependencyObject parent, FlowDirection value)
+        internal static void SetFlowDirection(this DependencyObject parent, FlowDirection value)
         {
             // Only framework elements carry FlowDirection, but the walk still descends through
             // other visual nodes.

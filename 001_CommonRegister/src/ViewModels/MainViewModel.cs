@@ -1,6 +1,5 @@
 using CommonRegister.Helpers;
 using CommonRegister.HelpersInternal;
-using CommonRegister.View;
 using DllWrapper;
 using DllWrapper.Register;
 using System;

@@ -19,9 +19,9 @@ namespace CommonRegister.ViewModels
         public static Action<EnumResultType, ViewDataBase> VMActionResult { get; set; }
     }
 
-    internal class RegisterViewModelBase<T> : RegisterViewModelBase where T : ViewDataBase
+    internal class RegisterViewModelBase<T> : RegisterViewModelBase where T : ViewDataBase, new()
     {
-        public T ViewData { get; protected set; }
+        public T ViewData { get; protected set; } = new T();
 
         /// <summary>
         /// 页面方法开始调用

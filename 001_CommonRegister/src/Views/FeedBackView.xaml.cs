@@ -4,7 +4,7 @@ namespace CommonRegister.Views
     using CommonRegister.HelpersInternal;
     using CommonRegister.ViewModels;
     using DllWrapper.FeedBack;
-    using TSICSharpCode.SharpZipLib.Zip;
+    using ICSharpCode.SharpZipLib.Zip;
     using System;
     using System.Collections;
     using System.Globalization;
@@ -31,6 +31,15 @@ namespace CommonRegister.Views
         private ArrayList imgNameFileList;
         private string imgNameFilePath1;
         private string imgNameFilePath2;
+
+        public FeedBackView(CultureInfo culture, int pid, string info)
+        {
+            InitializeComponent();
+            _language = culture;
+            _pid = pid;
+            _info = info;
+            imgNameFileList = new ArrayList();
+        }
 
         /// <summary>
         /// 关闭窗口
@@ -138,7 +147,7 @@ namespace CommonRegister.Views
                     if (ischeckLog)
                     {
                         new DirectoryInfo(attextFileDir).CreateSubdirectory("Log");
-                        FeedBackHelper.CopyFile(attextFileDir, targetPath, "FeedBack.log");
+                        FeedBackHelper.CopyFile(attextFileDir, targetPath, ".log");
 
                         if (imgNameFileList.Count != 0)
                         {
@@ -148,7 +157,7 @@ namespace CommonRegister.Views
                                 // Images are renamed by position and keep their extension. For
                                 // example, a.jpg and b.png become picture1.jpg and picture2.png.
                                 // Overwrite is on, so a leftover name can't make the copy fail.
-                                File.Copy(imgName.ToString(), String.Format(@"{0}\Log\picture{1}{2}", targetPath, imgNumber, Path.GetExtension(imgName)), true);
+                                File.Copy(imgName.ToString(), String.Format(@"{0}\picture{1}{2}", targetPath, imgNumber, Path.GetExtension(imgName)), true);
                                 imgNumber += 1;
                             }
                         }
@@ -166,7 +175,7 @@ namespace CommonRegister.Views
                             int imgNumber = 1;
                             foreach (string imgName in imgNameFileList)
                             {
-                                File.Copy(imgName.ToString(), string.Format(@"{0}\Log\picture{1}{2}", targetPath, imgNumber, Path.GetExtension(imgName.ToString())), true);
+                                File.Copy(imgName.ToString(), string.Format(@"{0}\picture{1}{2}", targetPath, imgNumber, Path.GetExtension(imgName.ToString())), true);
                                 imgNumber += 1;
                             }
                             FeedBackCreateZipFile(targetPath, attextFileDir);

@@ -1,5 +1,8 @@
+using System;
 using System.Windows;
 using System.Windows.Input;
+using System.Windows.Media;
+using System.Windows.Media.Animation;
 using CommonRegister.HelpersInternal;
 using CommonRegister.ViewModels;
 
@@ -10,6 +13,14 @@ namespace CommonRegister.Views
     /// </summary>
     public partial class FeedbackDialogMessageBox
     {
+        internal FeedbackDialogMessageBox(FeedBackState feedBackState)
+        {
+            InitializeComponent();
+            SetWindowFontFamily(this);
+            trans.BeginAnimation(RotateTransform.AngleProperty, new DoubleAnimation(0, 360, TimeSpan.FromSeconds(1)) { RepeatBehavior = RepeatBehavior.Forever });
+            FeedBackMessageBox(feedBackState);
+        }
+
         /// <summary>
         /// 反馈消息窗口
         /// </summary>
@@ -71,8 +82,6 @@ namespace CommonRegister.Views
         /// <param name="e"></param>
         private void Btn_close_Click(object sender, RoutedEventArgs e)
         {
-            // The OK buttons have no click handler in this file, so this is the only close shown
-            // here.
             Close();
         }
 

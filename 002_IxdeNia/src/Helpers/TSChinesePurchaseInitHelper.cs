@@ -241,11 +241,11 @@ namespace IxdeNia.Helpers
 
                 //-文本框四个角,圆角大小;
                 if (defaultStyle.TextboBoxCornerRadius >= 1)
-                    TSResourceResetHelper.SetWinCornerRadius(new CornerRadius(defaultStyle.TextboBoxCornerRadius));
+                    TSResourceResetHelper.SetTextboBoxCornerRadius(new CornerRadius(defaultStyle.TextboBoxCornerRadius));
 
                 //--控件,按钮圆角大小;
                 if (defaultStyle.ButtonCornerRadius >= 1)
-                    TSResourceResetHelper.SetWinCornerRadius(new CornerRadius(defaultStyle.ButtonCornerRadius));
+                    TSResourceResetHelper.SetButtonCornerRadius(new CornerRadius(defaultStyle.ButtonCornerRadius));
 
                 //-标题头高度，可用来修改标题栏高度;
                 if (defaultStyle.WinTopHeight >= 1)

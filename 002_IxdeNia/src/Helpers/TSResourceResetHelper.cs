@@ -184,11 +184,11 @@ namespace IxdeNia.Helpers
             AidedBase.ResetResource("AddProPage_OrderContentBackCheckedColor_End", thecolor);
             AidedBase.ResetResource("AddProPage_CheckBoxBackColor", thecolor);
             // The two order border backgrounds are derived from the accent through
-            // ColorAddTransparency, with the factor passed as text ("0.60" here, "0.33" next
-            // line). SetOrderBorderBackColorOne and Two overwrite these derived values if they are
-            // called later.
-            AidedBase.ResetResource("AddProPage_OrderBorderBackColorOne", AidedBase.ColorAddTransparency(thecolor, "0.60"));
-            AidedBase.ResetResource("AddProPage_OrderBorderBackColorTwo", AidedBase.ColorAddTransparency(thecolor, "0.33"));
+            // ColorAddTransparency, with the opacity passed as a hex alpha ("99" = 0.60 here, "54"
+            // = 0.33 next line). SetOrderBorderBackColorOne and Two overwrite these derived values
+            // if they are called later.
+            AidedBase.ResetResource("AddProPage_OrderBorderBackColorOne", AidedBase.ColorAddTransparency(thecolor, "99"));
+            AidedBase.ResetResource("AddProPage_OrderBorderBackColorTwo", AidedBase.ColorAddTransparency(thecolor, "54"));
             AidedBase.ResetResource("AddProPage_OrderProjectionColor", thecolor);
             AidedBase.ResetResource("AddProPage_AccentcolorBackStrColor", thecolor);
             // This key receives the plain accent value, and SetComboSubmitBtnTextBackColorEnd

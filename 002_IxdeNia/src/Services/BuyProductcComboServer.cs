@@ -59,7 +59,7 @@ namespace IxdeNia.Services {
         /// <param name="verify"></param>
         /// <param name="discount"></param>
         private BuyProductcComboServer(Combo combo, string phone, string verify, string discount, bool isflush) {
-            address = "http://192.168.18.6:8080/com-web/payOrder";
+            address = "com-web/payOrder";
             _paramenter = new Dictionary<string, string>();
             InitServer(combo, phone, verify, discount, isflush);
         }

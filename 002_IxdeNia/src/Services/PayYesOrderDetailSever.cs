@@ -56,9 +56,9 @@ namespace IxdeNia.Services
                 }
 
                 StatusCode = AidedBase.ReadJsonObjectKey(repeatStr, "statusCode");
-                // Only "00000" counts as success; any other code is logged and sent as the failure
-                // reason.
-                if (StatusCode != "00000")
+                // Only a paid order ("EmbeddedOrderPaySucc") carries the order; any other code is
+                // logged and sent as the failure reason.
+                if (StatusCode != "EmbeddedOrderPaySucc")
                 {
                     AidedBase.LogProt?.Info("{0}{1}", "getPayYesOrderDetail HttpURL get Failed:", StatusCode);
                     GAHelpers.GAPayFailedReason("" + StatusCode);

@@ -75,6 +75,11 @@ namespace IxdeNia.ViewModels
         string _regCode;
         #endregion
 
+        public ActivationAndOrderDetailViewModel(OrderInformation order)
+        {
+            InitOrderDetail(order);
+        }
+
         #region 属性
         /// <summary>
         /// Toast or Card

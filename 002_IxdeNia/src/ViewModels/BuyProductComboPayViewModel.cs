@@ -345,7 +345,7 @@ namespace IxdeNia.ViewModels
                 {
                     // The service call blocks, so it runs off the UI thread; only the success
                     // branch is marshalled back through the dispatcher.
-                    if (BuyProductcComboServer.GetInstance(new Combo(), "", "", "", isShop: false)._isBuyComboSuccess)
+                    if (BuyProductcComboServer.GetInstance(new Combo(), "", "", "", isflush: false)._isBuyComboSuccess)
                     {
                         Application.Current.Dispatcher.Invoke(delegate
                         {

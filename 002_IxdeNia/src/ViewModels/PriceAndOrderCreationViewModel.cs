@@ -50,6 +50,11 @@ namespace IxdeNia.ViewModels
         /// </summary>
         private int _currentPage = 1;
 
+        public PriceAndOrderCreationViewModel()
+        {
+            InitProduct();
+        }
+
         public double _titleHeight => TSResourceResetHelper.TitleHeight;
 
         public int OrderCornerRadius => 5;

@@ -10,12 +10,8 @@ namespace IxdeNia.Views
     /// <summary>
     /// ActivationAndOrderDetailView.xaml 的交互逻辑
     /// </summary>
-    public class ActivationAndOrderDetailView : Window, System.Windows.Markup.IComponentConnector
+    public partial class ActivationAndOrderDetailView : Window
     {
-        internal ActivationAndOrderDetailView ActivationAndOrderDetail;
-        internal RotateTransform ret;
-        private bool _contentLoaded;
-
         [MethodImpl(MethodImplOptions.NoInlining)]
         public ActivationAndOrderDetailView()
         {
@@ -32,46 +28,5 @@ namespace IxdeNia.Views
         }
 
         #endregion
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        [System.Diagnostics.DebuggerNonUserCode()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        public void InitializeComponent()
-        {
-            if (!_contentLoaded)
-            {
-                _contentLoaded = true;
-                System.Uri resourceLocater = new System.Uri("/IxdeNia;V2.0.1.0;component/views/kernelwindows/winc" +
-                        "reationorder/activationandorderdetailview.xaml", System.UriKind.Relative);
-                System.Windows.Application.LoadComponent(this, resourceLocater);
-            }
-        }
-
-        [System.Diagnostics.DebuggerNonUserCode()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal System.Delegate _CreateDelegate(System.Type delegateType, string handler)
-        {
-            return ((System.Delegate)(System.Delegate.CreateDelegate(delegateType, this, handler)));
-        }
-
-        [System.Diagnostics.DebuggerNonUserCode()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target)
-        {
-            switch (connectionId)
-            {
-                case 1:
-                    this.ActivationAndOrderDetail = (ActivationAndOrderDetailView)(target);
-                    this.ActivationAndOrderDetail.MouseLeftButtonDown += new System.Windows.Input.MouseButtonEventHandler(this.ActivationAndOrderDetail_MouseLeftButtonDown);
-                    return;
-                case 2:
-                    this.ret = ((System.Windows.Media.RotateTransform)(target));
-                    return;
-            }
-            this._contentLoaded = true;
-        }
     }
 }

@@ -43,7 +43,7 @@ namespace CommonRegister.ViewModels.NewRegister
                 {
                     //未加密的旧注册信息，从注册模块读取
                     var register = (RegisterWrapper)DllWrapper.Weblog.__nabaa111dbbab812e2ffa3ab7.Instance();
-                    ViewData.UserInfo = new LogonResponseData();
+                    ViewData.UserInfo = new LogonResponseData() { auth = new LogonAuthData() };
                     ViewData.UserInfo.email = register.GetRegEmail();
                     ViewData.UserInfo.Password = register.GetRegCode();
                     ViewData.UserInfo.auth.expire_time = register.GetExpiresTime();
@@ -163,6 +163,7 @@ namespace CommonRegister.ViewModels.NewRegister
                 if (responseObject == null)
                 {
                     LogHelper.WriteLog("登录返回数据为空");
+                    return;
                 }
                 responseObject.Password = code;
                 responseObject.RegisterPCID = pcid;

@@ -15,6 +15,12 @@ namespace CommonRegister.Views.ViewControls
     {
         private AccountInfoViewModel vm;
 
+        public AccountOrders()
+        {
+            InitializeComponent();
+            vm = NewRegisterBuyHelper.AccountInfoViewModel;
+            IsVisibleChanged += (s, e) => { if (IsVisible) Refresh(); };
+        }
 
 
         /// <summary>

@@ -16,6 +16,13 @@ namespace CommonRegister.Views.ViewControls
 
         private AccountInfoViewModel vm;
 
+        public AccountPermissions()
+        {
+            InitializeComponent();
+            vm = NewRegisterBuyHelper.AccountInfoViewModel;
+            IsVisibleChanged += (s, e) => { if (IsVisible) Refresh(); };
+        }
+
         /// <summary>
         /// Records the permissions page visit whether or not a user is signed in. The request is
         /// sent only when UserInfo is set, through the view model held by NewRegisterBuyHelper.
@@ -23,8 +30,6 @@ namespace CommonRegister.Views.ViewControls
         private void Refresh()
         {
             CommonUrlAction.OnGACollect(CommonUrlAction.PAGE_URL_ACOUNTCENTER, CommonUrlAction.PageAction_Permissions, "");
-
-            AccountInfoViewModel vm = NewRegisterBuyHelper.AccountInfoViewModel;
 
             if (NewRegisterBuyHelper.UserInfo != null)
             {

@@ -3,8 +3,7 @@ using CommonRegister.Helpers;
 using CommonRegister.Models;
 using CommonRegister.Models.HttpJsons;
 using CommonRegister.ViewModels.NewRegister;
-using CommonRegister.Models.HttpReturns;
-using CommonRegister.Views.ViewBases;
+using CommonRegister.Views.ViewControls;
 using System.Windows;
 using CommonRegister.ViewModels;
 
@@ -15,6 +14,11 @@ namespace CommonRegister.Views.ViewControls
     /// </summary>
     public partial class AccountView
     {
+        public AccountView()
+        {
+            InitializeComponent();
+        }
+
         /// <summary>
         /// Loads account data each time the view loads and sends an analytics event when it opens.
         /// </summary>

@@ -1,5 +1,6 @@
 using CommonRegister.Helpers;
 using CommonRegister.Web;
+using CommonRegister.Web.JSObj;
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -71,6 +72,20 @@ namespace CommonRegister.Views.ViewControls
         protected DateTime _beginLoad;
         protected bool _gaUploadFlag;
 
+        public BrowserView(BuyObjForScript buyObj, double webHeight)
+        {
+            InitializeComponent();
+            browser.ObjectForScripting = buyObj;
+            gridWeb.Height = webHeight;
+            browser.NavigateSuccess += Browser_NavigateSuccess;
+            browser.NavigateError += Browser_NavigateError;
+        }
+
+        private void Btn_close_Click(object sender, RoutedEventArgs e)
+        {
+            CloseParentWindow();
+        }
+
         public override void OpenUrl(string url)
         {
             // Starts the timer that the load outcome handlers measure against.
@@ -103,7 +118,7 @@ namespace CommonRegister.Views.ViewControls
                     var seconds = (int)(DateTime.Now - this._beginLoad).TotalSeconds;
 
                     this._gaUploadFlag = true;
-                    CommonUrlAction.OnGACollect(Helpers.EnumGaEvent.BrowserLoad.ToString(), "Success", string.Format("BrowserLoad", seconds));
+                    CommonUrlAction.OnGACollect(Helpers.EnumGaEvent.BrowserLoad.ToString(), "Success", string.Format("BrowserLoad_{0}", seconds));
                 }
             }
             catch { }
@@ -120,7 +135,7 @@ namespace CommonRegister.Views.ViewControls
                     var seconds = (int)(DateTime.Now - this._beginLoad).TotalSeconds;
 
                     this._gaUploadFlag = true;
-                    CommonUrlAction.OnGACollect(Helpers.EnumGaEvent.BrowserLoad.ToString(), "Failed", string.Format("BrowserLoad", seconds));
+                    CommonUrlAction.OnGACollect(Helpers.EnumGaEvent.BrowserLoad.ToString(), "Failed", string.Format("BrowserLoad_{0}", seconds));
                 }
             }
             catch

@@ -8,6 +8,12 @@ namespace CommonRegister.Views.ViewControls
     /// </summary>
     public partial class CtlCircleButton : ViewControlBase
     {
+        public CtlCircleButton()
+        {
+            InitializeComponent();
+            SizeChanged += CtlCircleButton_SizeChanged;
+        }
+
         private void CtlCircleButton_SizeChanged(object sender, SizeChangedEventArgs e)
         {
             // Clips again on every resize so the circle keeps matching the current size.

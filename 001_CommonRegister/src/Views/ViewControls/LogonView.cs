@@ -32,6 +32,22 @@ namespace CommonRegister.Views.ViewControls
         static string _mail = string.Empty, _code = string.Empty;
         #endregion
 
+        public LogonView()
+        {
+            InitializeComponent();
+            vm = NewRegisterBuyHelper.LogonViewModel;
+        }
+
+        /// <summary>
+        /// Opens with the given e-mail and code filled in.
+        /// </summary>
+        public LogonView(string mail, string code) : this()
+        {
+            _mail = mail;
+            _code = code;
+            _viewLoadAtAutoFill = true;
+        }
+
         #region 重写方法 
         /// <summary>
         /// ViewControl已被加到visualtree 时，调用

@@ -14,6 +14,14 @@ namespace CommonRegister.Views.ViewControls
         /// </summary>
         public bool? DialogResult { get; private set; } = null;
 
+        public MessageBoxView(string title, string msg, string subMsg)
+        {
+            InitializeComponent();
+            txtTitle.Text = title;
+            txtmsg.Text = msg;
+            txtSubMsg.Text = subMsg;
+        }
+
         protected override void OnViewLoad()
         {
             base.OnViewLoad();
@@ -21,6 +29,11 @@ namespace CommonRegister.Views.ViewControls
             this.ParentWindow.ShowCloseWindow = false;
         }
        
+
+        private void Btn_close_Click(object sender, RoutedEventArgs e)
+        {
+            CloseParentWindow();
+        }
 
         private void Btn1_Click(object sender, RoutedEventArgs e)
         {

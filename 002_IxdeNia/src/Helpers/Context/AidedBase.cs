@@ -7,6 +7,7 @@ using System.Management;
 using System.Windows;
 using System.Windows.Media;
 using SyteTra;
+using TS.Base;
 
 namespace IxdeNia.Helpers.Context
 {
@@ -51,6 +52,16 @@ namespace IxdeNia.Helpers.Context
         ///     旧流程 优惠Code
         /// </summary>
         public static string OldDiscount { get; set; } = "";
+
+        /// <summary>
+        ///     商品列表起始边距, the product strip opens at its first page
+        /// </summary>
+        public static Thickness CurrentGoodsMargin => new Thickness(0, 0, 0, 0);
+
+        /// <summary>
+        ///     商品列表起始页 (index of the first page dot)
+        /// </summary>
+        public static int CurrentGoodsPage { get; set; } = 0;
 
         /// <summary>
         /// 写入 log 對象

@@ -5,12 +5,9 @@ using System.Net;
 using System.Net.Security;
 using System.Runtime;
 using System.Security.Cryptography.X509Certificates;
-using TS.Utils;
 using System.Threading.Tasks;
 using System.Xml.Serialization;
 using System.Net.Http.Headers;
-using IxdeNia.Factories;
-using IxdeNia.Helpers.Paths;
 using IxdeNia.Resources;
 
 namespace IxdeNia.Helpers.Context

@@ -1,0 +1,10 @@
+namespace CommonRegister.Helpers
+{
+    /// <summary>
+    /// GA事件
+    /// </summary>
+    public enum EnumGACollectEvent
+    {
+        achievementpage
+    }
+}

@@ -1,0 +1,11 @@
+namespace CommonRegister.ViewModels
+{
+    /// <summary>
+    /// GA分类
+    /// </summary>
+    public enum EnumGACategory
+    {
+        Logon,
+        Register
+    }
+}

@@ -1,0 +1,34 @@
+using System.Configuration;
+using System.Diagnostics;
+using System.Windows;
+using CommonRegister.Helpers;
+using IxdeNia.Helpers;
+
+namespace DalreVexV20
+{
+    public partial class App : Application
+    {
+        protected override void OnStartup(StartupEventArgs e)
+        {
+            base.OnStartup(e);
+            var log = new FileLog();
+            ResourceDictionaryHelper.InitLogger(log);
+            TSChinesePurchaseInitHelper.InitLogger(log);
+            TSChinesePurchaseInitHelper.InitGABase(log);
+            TSChinesePurchaseInitHelper.InitRegisters(new AccountRegisters());
+
+            CommonUrlAction.CompressLog = () => FileLog.Folder;
+            CommonUrlAction.GACollect += (category, action, label) => log.Log($"GA {category} {action} {label}");
+            CommonUrlAction.OpenBrowser += url => Process.Start(url);
+            CommonUrlAction.OfficalBuyProduct += buyType => Process.Start(ConfigurationManager.AppSettings["BuyUrl"]);
+            CommonUrlAction.Support += () => Process.Start(ConfigurationManager.AppSettings["SupportUrl"]);
+
+            NewRegisterBuyHelper.AccountDomain = ConfigurationManager.AppSettings["AccountDomain"];
+            TSResourceResetHelper.SetProductMinPid(ResourceDictionaryHelper.ProductInfo.ProductID);
+
+            MainWindow = new MainWindow();
+            MainWindow.Show();
+            NewRegisterBuyHelper.AutoLogon();
+        }
+    }
+}
