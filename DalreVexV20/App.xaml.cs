@@ -22,6 +22,10 @@ namespace DalreVexV20
             CommonUrlAction.OpenBrowser += url => Process.Start(url);
             CommonUrlAction.OfficalBuyProduct += buyType => Process.Start(ConfigurationManager.AppSettings["BuyUrl"]);
             CommonUrlAction.Support += () => Process.Start(ConfigurationManager.AppSettings["SupportUrl"]);
+            TSChinesePurchaseInitHelper.FeedBackFunc += () => FeedBackHelper.ShowFeedBackWin();
+            TSChinesePurchaseInitHelper.JumpWebBuyFunc += () => Process.Start(ConfigurationManager.AppSettings["BuyUrl"]);
+            TSChinesePurchaseInitHelper.PrivacyPolicyFunc += () => Process.Start(ConfigurationManager.AppSettings["PrivacyPolicyUrl"]);
+            TSChinesePurchaseInitHelper.UserAgreementFunc += () => Process.Start(ConfigurationManager.AppSettings["UserAgreementUrl"]);
 
             NewRegisterBuyHelper.AccountDomain = ConfigurationManager.AppSettings["AccountDomain"];
             TSResourceResetHelper.SetProductMinPid(ResourceDictionaryHelper.ProductInfo.ProductID);

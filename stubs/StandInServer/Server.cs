@@ -127,6 +127,9 @@ namespace StandInServer
                 case "/buyshow" when get:
                     CountShow(context);
                     break;
+                case "/buy" when get:
+                    BuyPage(context);
+                    break;
                 default:
                     WriteText(context, 404, "");
                     break;

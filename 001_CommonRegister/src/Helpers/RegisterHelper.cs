@@ -201,6 +201,7 @@ namespace CommonRegister.Helpers
             if (!string.IsNullOrWhiteSpace(productName))
             {
                 (Application.Current as Application).Resources["ProductName"] = productName;
+                MainViewModel.Instance.ProductName = productName;
             }
             MainViewModel.Instance.CurrentLanguage = culture;
         }

@@ -12,10 +12,5 @@ namespace CommonRegister.Models.HttpJsons
         public string currency { get; set; }
         public int status { get; set; }
         public ulong create_time { get; set; }
-
-        public override string ToString()
-        {
-            return $"{order_no} {product_name}";
-        }
     }
 }

@@ -8,10 +8,5 @@ namespace CommonRegister.Models.HttpJsons
         public int pid { get; set; }
         public string product_name { get; set; }
         public LogonAuthData auth { get; set; }
-
-        public override string ToString()
-        {
-            return product_name;
-        }
     }
 }

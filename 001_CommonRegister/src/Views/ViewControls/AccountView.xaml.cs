@@ -78,6 +78,11 @@ namespace CommonRegister.Views.ViewControls
 
         #region event
 
+        private void Btn_close_Click(object sender, RoutedEventArgs e)
+        {
+            CloseParentWindow();
+        }
+
         private void Button_ChangeAccount_Click(object sender, RoutedEventArgs e)
         {
             CommonRegister.Helpers.CommonUrlAction.OnGACollect("StLk","ChgAcc","");
