@@ -10,7 +10,7 @@ namespace DllWrapper.FeedBack
 {
     public static class FeedBack
     {
-        public static string PickupDirectory { get; set; } = ConfigurationManager.AppSettings["FeedBack.PickupDirectory"]
+        public static string PickupDirectory { get; } = ConfigurationManager.AppSettings["FeedBack.PickupDirectory"]
             ?? Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "FeedBackMail");
 
         public static bool SendMail(int pid, string email, string content, string attachmentPath)

@@ -10,6 +10,7 @@ using System.Linq;
 using System.Net;
 using System.Text.RegularExpressions;
 using System.Threading;
+using QRCoder;
 
 namespace StandInServer
 {
@@ -175,9 +176,19 @@ namespace StandInServer
                     Token = order.Token,
                     Amount = Total(order).ToString("0.00", CultureInfo.InvariantCulture),
                     GoodsName = string.Join(" + ", order.Items.Keys.Select(id => Goods[id].Name)),
-                    Body = "data:image/png;base64," + Convert.ToBase64String(Png.FromText(order.Token))
+                    Body = "data:image/png;base64," + Convert.ToBase64String(PaymentCode(order.Token))
                 }
             });
+        }
+
+        /// <summary>The payment QR image of an order: a PNG QR code of its token.</summary>
+        private static byte[] PaymentCode(string token)
+        {
+            using (var generator = new QRCodeGenerator())
+            using (var data = generator.CreateQrCode(token, QRCodeGenerator.ECCLevel.M))
+            {
+                return new PngByteQRCode(data).GetGraphic(6);
+            }
         }
 
         private decimal Total(Order order)

@@ -43,7 +43,6 @@ namespace CommonRegister.HelpersInternal
         /// </summary>
         public bool ShowCloseWindow
         {
-            get { return btnClose.Visibility == Visibility.Visible; }
             set { btnClose.Visibility = value ? Visibility.Visible : Visibility.Collapsed; }
         }
 

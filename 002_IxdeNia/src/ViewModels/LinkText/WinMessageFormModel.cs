@@ -13,16 +13,8 @@ namespace IxdeNia.ViewModels.LinkText
         {
             MessageText = FindText(select, select);
             IsReturnTips = select == "BuyProduct_ReturnTips";
-            if (IsReturnTips)
-            {
-                CancelButtonText = FindText("BuyProduct_ReturnTips_Cancel", "取消");
-                ConfirmButtonText = FindText("BuyProduct_ReturnTips_Confirm", "确定");
-            }
-            else
-            {
-                CancelButtonText = FindText("UserDealPrivacyPolicy_Disagree", "不同意");
-                ConfirmButtonText = FindText("UserDealPrivacyPolicy_Agree", "同意");
-            }
+            CancelButtonText = IsReturnTips ? "取消" : "不同意";
+            ConfirmButtonText = IsReturnTips ? "确定" : "同意";
         }
 
         /// <summary>
