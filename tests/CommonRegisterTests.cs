@@ -143,7 +143,7 @@ namespace Tests
             Assert.Equal(1, reply.auth.used_devices);
 
             code = HttpClientHelper.Post<DeviceRegisterResponseData>(_server.BaseUrl + "api/account/devices/register", new DeviceRegisterRequestJson { devices = new[] { "d2" } }, r => { }, headers, false);
-            Assert.Equal((int)EnumResultType.PCLimited, code);
+            Assert.Equal(200006, code); // the device limit, as RegisterDevices and ShowDeviceLimitDialog read it
 
             DeviceQueryRequestData query = null;
             HttpClientHelper.Get<DeviceQueryRequestData>(_server.BaseUrl + "api/account/devices", null, r => query = r, headers, false);

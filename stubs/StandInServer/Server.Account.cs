@@ -46,7 +46,8 @@ namespace StandInServer
     {
         public const int Success = 0;
         public const int VertifyFailed = 200008;
-        public const int PCLimited = 200012;
+        /// <summary>The code the program handles as the device limit (LogonViewModel.RegisterDevices, ShowDeviceLimitDialog).</summary>
+        public const int DeviceLimited = 200006;
         public const int BlackList = 200013;
 
         /// <summary>Accounts by bearer token; only a test's own call fills it.</summary>
@@ -128,7 +129,7 @@ namespace StandInServer
             int total = account.Auth.total_devices;
             if (total != -1 && account.Devices.Count + added.Count > total)
             {
-                WriteEnvelope(context, PCLimited, "device limit " + total + " reached (" + account.Devices.Count + " registered, " + added.Count + " new)", null);
+                WriteEnvelope(context, DeviceLimited, "device limit " + total + " reached (" + account.Devices.Count + " registered, " + added.Count + " new)", null);
                 return;
             }
             account.Devices.AddRange(added);

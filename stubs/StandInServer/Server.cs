@@ -130,6 +130,11 @@ namespace StandInServer
                 case "/buy" when get:
                     BuyPage(context);
                     break;
+                case "/support" when get:
+                case "/privacy" when get:
+                case "/agreement" when get:
+                    InfoPage(context, path.Substring(1));
+                    break;
                 default:
                     WriteText(context, 404, "");
                     break;
