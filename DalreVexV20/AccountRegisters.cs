@@ -8,7 +8,10 @@ namespace DalreVexV20
     /// </summary>
     internal class AccountRegisters : IRegisters
     {
-        public bool IEmailAndCodeRegister(string email, string code) => NewRegisterBuyHelper.AotoRegisterAccountSystem(email, code);
+        /// <summary>
+        /// 订单缺少邮箱或注册码时以空值交给账号系统，注册失败而不抛出
+        /// </summary>
+        public bool IEmailAndCodeRegister(string email, string code) => NewRegisterBuyHelper.AotoRegisterAccountSystem(email ?? string.Empty, code ?? string.Empty);
 
         public void SetEmailAndCodeOnRegisterWin(string email, string code) => NewRegisterBuyHelper.ShowRegister(email, code);
     }

@@ -1,3 +1,4 @@
+using System;
 using System.Configuration;
 using System.Diagnostics;
 using System.Windows;
@@ -21,7 +22,10 @@ namespace DalreVexV20
             CommonUrlAction.GACollect += (category, action, label) => log.Log($"GA {category} {action} {label}");
             CommonUrlAction.OpenBrowser += url => Process.Start(url);
             CommonUrlAction.OfficalBuyProduct += buyType => Process.Start(ConfigurationManager.AppSettings["BuyUrl"]);
-            CommonUrlAction.Support += () => Process.Start(ConfigurationManager.AppSettings["SupportUrl"]);
+            Action openSupport = () => Process.Start(ConfigurationManager.AppSettings["SupportUrl"]);
+            CommonUrlAction.Support += openSupport;
+            CommonUrlAction.RegisterQuery += openSupport;
+            CommonUrlAction.OrderProblem += openSupport;
             TSChinesePurchaseInitHelper.FeedBackFunc += () => FeedBackHelper.ShowFeedBackWin();
             TSChinesePurchaseInitHelper.JumpWebBuyFunc += () => Process.Start(ConfigurationManager.AppSettings["BuyUrl"]);
             TSChinesePurchaseInitHelper.PrivacyPolicyFunc += () => Process.Start(ConfigurationManager.AppSettings["PrivacyPolicyUrl"]);

@@ -135,6 +135,7 @@ namespace CommonRegister.Views.ViewControls
             // the field that failed.
             CommonAttachedHelper.SetBoolValue(txtEmail, false);
             CommonAttachedHelper.SetBoolValue(txtCode, false);
+            tbTips.Text = string.Empty;
             CommonRegister.Helpers.CommonUrlAction.OnGACollect(CommonRegister.ViewModels.EnumGACategory.Logon.EnumToString(), ViewModels.EnumGAAction.InputViewSources.EnumToString(), "");
 
             // The code is stored before the email, so a load that happens while LogonOnByEmail
@@ -178,6 +179,19 @@ namespace CommonRegister.Views.ViewControls
             // Re-enabled for every result, including success, before deciding which field gets
             // focus.
             EnableUI(true);
+
+            // A refused logon shows its reason under the inputs.
+            if (iresult != EnumResultType.Success)
+            {
+                tbTips.Text = ViewHelper.GetResource(iresult switch
+                {
+                    EnumResultType.NetworkError => "RgCenter_NetworkError",
+                    EnumResultType.Expired => "RgCenter_OutDate",
+                    EnumResultType.PCLimited => "RgCenter_BeyondDeviceLimit",
+                    EnumResultType.EmailError or EnumResultType.VertifyCodeError or EnumResultType.VertifyFailed => "RgCenter_IllegalInfo",
+                    _ => "RgCenter_InternalError"
+                });
+            }
 
             if (iresult == EnumResultType.VertifyCodeError)
             {
