@@ -1,10 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using CommonRegister.Enums;
 using CommonRegister.Helpers;
 using CommonRegister.HelpersInternal;
 using CommonRegister.Models.HttpJsons;
+using CommonRegister.ViewModels;
 using Newtonsoft.Json;
 using StandInServer;
 using TS.Base;
@@ -155,6 +158,23 @@ namespace Tests
         {
             int code = HttpClientHelper.GetInfo<LogonResponseData>("t", "http://127.0.0.1:" + StandInServerFixture.ClosedPort() + "/api/account/auth", null, r => { });
             Assert.Equal((int)EnumResultType.NetworkError, code);
+        }
+    }
+
+    public class LogonViewModelTests
+    {
+        [Fact]
+        public void ASecondLogonAskedBeforeTheFirstStartsIsNotRun()
+        {
+            var vm = new CommonRegister.ViewModels.NewRegister.LogonViewModel();
+            int started = 0;
+            RegisterViewModelBase.VMActionProcessStartedWithArg = (o, arg, d) => { if (d == vm.ViewData) Interlocked.Increment(ref started); };
+            // The runs are queued to a scheduler that starts them only after both calls return.
+            var scheduler = new ConcurrentExclusiveSchedulerPair().ExclusiveScheduler;
+            Task.Factory.StartNew(() => { vm.LogonOnByEmail("a@b.cn", ""); vm.LogonOnByEmail("a@b.cn", ""); }, CancellationToken.None, TaskCreationOptions.None, scheduler).Wait();
+            SpinWait.SpinUntil(() => started == 2, 2000);
+            RegisterViewModelBase.VMActionProcessStartedWithArg = null;
+            Assert.Equal(1, started);
         }
     }
 

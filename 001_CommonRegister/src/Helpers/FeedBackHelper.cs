@@ -80,8 +80,9 @@ namespace CommonRegister.Helpers
                     }
                     win.ShowDialog();
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    WriteLog("窗口显示异常:" + ex.Message);
                 }
             });
         }
@@ -100,7 +101,7 @@ namespace CommonRegister.Helpers
                 }
                 if (string.IsNullOrEmpty(fileZipName))//如果 目标压缩文件名为空
                 {
-                    fileZipName = "zipFile.zip";
+                    fileZipName = "\\zipFile.zip";
                 }
                 else
                 {

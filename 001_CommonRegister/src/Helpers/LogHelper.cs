@@ -22,9 +22,9 @@ namespace CommonRegister.Helpers
         {
             try
             {
-                // A format that does not match the arguments throws here and the message is
-                // dropped silently.
-                var logMsg = string.Format(format, paras);
+                // A text given without arguments is logged as it is, braces included. A format that
+                // does not match its arguments throws here and the message is dropped silently.
+                var logMsg = paras.Length == 0 ? format : string.Format(format, paras);
                 _logger?.Log(logMsg);
             }
             catch (Exception ex)

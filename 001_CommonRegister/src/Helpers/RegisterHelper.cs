@@ -269,7 +269,7 @@ namespace CommonRegister.Helpers
                     MainViewModel.Instance.InitImages();                                //加载各类图片
                     MainViewModel.Instance.EmailAddress = mail;
                     MainViewModel.Instance.RegisterCode = code;
-                    if (culture.TwoLetterISOLanguageName == "tr")
+                    if (culture.TwoLetterISOLanguageName == "ar")
                     {
                         window.FlowDirection = FlowDirection.RightToLeft;
                     }
@@ -284,6 +284,7 @@ namespace CommonRegister.Helpers
                 }
                 catch (Exception e)
                 {
+                    WriteLog("注册窗口显示异常:" + e.Message + Environment.NewLine);
                 }
             }));
         }
@@ -313,7 +314,7 @@ namespace CommonRegister.Helpers
                             Application.Current.TryFindResource("ProductName").ToString());  //更新欢迎界面
                         // Refreshes the stored email and code shown by the info view.
                         MainViewModel.Instance.GetRegisterInfo();
-                        if (culture.TwoLetterISOLanguageName == "tr")
+                        if (culture.TwoLetterISOLanguageName == "ar")
                         {
                             oldRegisterWindow.FlowDirection = FlowDirection.RightToLeft;
                         }
@@ -324,8 +325,9 @@ namespace CommonRegister.Helpers
                         _registerWindow = oldRegisterWindow;                                     //记录当前窗口用于自动注册中关闭窗口
                         oldRegisterWindow.ShowDialog();
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        WriteLog("注册信息窗口显示异常:" + ex.Message + Environment.NewLine);
                     }
                 }));
             }
@@ -434,7 +436,7 @@ namespace CommonRegister.Helpers
                         window.DataContext = MainViewModel.Instance;                             //只有一个实例,否则还需要执行一个accountID的传递
                         MainViewModel.Instance.InitImages();                                                     //加载各类图片
                         MainViewModel.Instance.CurrentLanguage = _languageTP;
-                        if (_languageTP.TwoLetterISOLanguageName == "tr")
+                        if (_languageTP.TwoLetterISOLanguageName == "ar")
                         {
                             window.FlowDirection = FlowDirection.RightToLeft;
                         }

@@ -244,7 +244,7 @@ namespace CommonRegister.Helpers
             if (CurrentCulture != null)
             {
                 //CultureInfo.Name : en-US 
-                if (CurrentCulture.TwoLetterISOLanguageName.Equals("zh-Chinese", StringComparison.InvariantCultureIgnoreCase))
+                if (CurrentCulture.TwoLetterISOLanguageName.Equals("zh", StringComparison.InvariantCultureIgnoreCase))
                 {
                     lang = CurrentCulture.Name;
                 }
@@ -366,14 +366,14 @@ namespace CommonRegister.Helpers
                     BrushConverter converter = new BrushConverter();
                     double btnFontsize = 0;
                     double titleHeightPx = 0;
-                    // TryParse uses the current culture, so "14.5" fails under a culture with a
-                    // comma decimal separator and the size falls back to 14. Titles fall back to
-                    // 28.
-                    if (!double.TryParse(designData.TextFontSize, out btnFontsize))
+                    // The sizes are read with the invariant culture, so "14.5" reads the same under
+                    // every system culture. A size that does not parse falls back to 14, a title
+                    // height to 28.
+                    if (!double.TryParse(designData.TextFontSize, NumberStyles.Float, CultureInfo.InvariantCulture, out btnFontsize))
                     {
                         btnFontsize = 14;
                     }
-                    if (!double.TryParse(designData.TitleHeightPx, out titleHeightPx))
+                    if (!double.TryParse(designData.TitleHeightPx, NumberStyles.Float, CultureInfo.InvariantCulture, out titleHeightPx))
                     {
                         titleHeightPx = 28;
                     }

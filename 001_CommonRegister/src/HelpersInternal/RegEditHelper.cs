@@ -67,13 +67,15 @@ namespace CommonRegister.HelpersInternal
             try
             {
                 // A missing key yields null rather than an exception, so the result stays empty.
-                var reg = MyLocalMachine.OpenSubKey(path);
-                if (reg != null)
+                using (var reg = MyLocalMachine.OpenSubKey(path))
                 {
-                    // If the key exists but the value is absent, GetValue returns null and
-                    // ToString throws. The catch then logs it and the empty string is returned.
-                    result = reg.GetValue(name).ToString();
-                    LogHelper.WriteLog("******* 注册表值 ********  " + name + "=" + result);
+                    if (reg != null)
+                    {
+                        // If the key exists but the value is absent, GetValue returns null and
+                        // ToString throws. The catch then logs it and the empty string is returned.
+                        result = reg.GetValue(name).ToString();
+                        LogHelper.WriteLog("******* 注册表值 ********  " + name + "=" + result);
+                    }
                 }
             }
             catch (Exception ex)
@@ -241,11 +243,11 @@ namespace CommonRegister.HelpersInternal
                 if (!string.IsNullOrWhiteSpace(subkey))
                     reg = reg.CreateSubKey(subkey);
 
-                // Deletion runs in order. If one name is missing, the exception ends the loop and
-                // later names stay in place.
+                // Deletion runs in order. A missing name is skipped, so later names are still
+                // deleted.
                 foreach (var name in names)
                 {
-                    reg.DeleteValue(name);
+                    reg.DeleteValue(name, false);
                 }
             }
             catch (Exception ex)

@@ -115,9 +115,9 @@ namespace CommonRegister.ViewModels
                 LogHelper.WriteLog($"编写的代码不合法:同一时间只允许有一个方法正在运行,请检查方法{func.Method.Name} {GetType().Name}，该方法将不被执行，请检查代码");
                 return;
             }
+            ViewData.IsRunning = true;//为true表示正在运行,需要等待方法执行完毕
             Task.Factory.StartNew(() =>//异步调用方法
             {
-                ViewData.IsRunning = true;//为true表示正在运行,需要等待方法执行完毕
                 ViewData.IsStopping = false;
                 ViewData.ResultValue = 0;
                 int ret = 0;

@@ -44,8 +44,8 @@ namespace CommonRegister.Views.ViewControls
 
         /// <summary>
         /// Only the GetOrders result is handled here. The list is reloaded before the result is
-        /// reported. A Net result is reported as a network error and any other type as a data
-        /// error.
+        /// reported. A Net result is reported as a network error and any other failure as a data
+        /// error; a success is not reported.
         /// </summary>
         internal override void OnViewProcessEnded(EnumCommonRegisterOperateType operatetype, ViewDataBase viewData)
         {
@@ -59,7 +59,7 @@ namespace CommonRegister.Views.ViewControls
                     CommonUrlAction.OnGACollect(CommonUrlAction.PAGE_URL_ACOUNTCENTER, CommonUrlAction.PageAction_Orders_OperateResult, CommonUrlAction.OperateResult_NetError);
 
                 }
-                else
+                else if (viewData.ResultType != EnumResultType.Success)
                 {
                     CommonUrlAction.OnGACollect(CommonUrlAction.PAGE_URL_ACOUNTCENTER, CommonUrlAction.PageAction_Orders_OperateResult, CommonUrlAction.OperateResult_DataError);
                 }

@@ -42,8 +42,8 @@ namespace CommonRegister.Views.ViewControls
 
         /// <summary>
         /// Only the GetPermissions result is handled here. The list is reloaded before the result
-        /// is reported. A Net result type is reported as a network error and any other type as a
-        /// data error.
+        /// is reported. A Net result type is reported as a network error and any other failure as a
+        /// data error; a success is not reported.
         /// </summary>
         internal override void OnViewProcessEnded(EnumCommonRegisterOperateType operatetype, ViewDataBase viewData)
         {
@@ -57,7 +57,7 @@ namespace CommonRegister.Views.ViewControls
                     CommonUrlAction.OnGACollect(CommonUrlAction.PAGE_URL_ACOUNTCENTER, CommonUrlAction.PageAction_Permissions_OperateResult, CommonUrlAction.OperateResult_NetError);
 
                 }
-                else
+                else if (viewData.ResultType != EnumResultType.Success)
                 {
                     CommonUrlAction.OnGACollect(CommonUrlAction.PAGE_URL_ACOUNTCENTER, CommonUrlAction.PageAction_Permissions_OperateResult, CommonUrlAction.OperateResult_DataError);
                 }

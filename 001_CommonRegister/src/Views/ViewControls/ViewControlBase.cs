@@ -74,17 +74,22 @@ namespace CommonRegister.Views.ViewControls
 
 
         /// <summary>
-        /// Reads the list without taking lockobj. Indexing by count lets a view unloaded during the
-        /// loop be skipped or cause a bounds error, which the per-view catch swallows. A failure in
-        /// one view never stops the rest from being notified.
+        /// Notifies a copy of the list taken under lockobj, so a view loaded or unloaded during the
+        /// loop shifts no other view out of it. A failure in one view never stops the rest from
+        /// being notified.
         /// </summary>
         private static void NotifyEveryView(Action<ViewControlBase> act)
         {
-            for (int i = 0; i < _lstLoadedView.Count; i++)
+            List<ViewControlBase> views;
+            lock (lockobj)
+            {
+                views = new List<ViewControlBase>(_lstLoadedView);
+            }
+            for (int i = 0; i < views.Count; i++)
             {
                 try
                 {
-                    var view = _lstLoadedView[i];
+                    var view = views[i];
                     if (act != null)
                         act(view);
                 }
