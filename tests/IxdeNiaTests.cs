@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -163,11 +164,17 @@ namespace Tests
         public void GAEventsReachTheHostsPort()
         {
             var ga = new RecordingGA();
+            // A Log folder beside the program turns the local event log on.
+            string logDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Log");
+            Directory.CreateDirectory(logDir);
             IxdeNiaInternals.Set(IxdeNiaInternals.AidedBase, "GABasePort", ga);
             IxdeNiaInternals.Call("IxdeNia.Helpers.Context.GAHelpers", "GAPaymentMethodOfSuc", "AliPayScanCodePay");
             IxdeNiaInternals.Set(IxdeNiaInternals.AidedBase, "GABasePort", null);
+            string logged = File.ReadAllText(Path.Combine(logDir, "GALog.txt"));
+            Directory.Delete(logDir, true);
             Assert.StartsWith((int)ProductType.Purchase + "/", ga.Events.Single());
             Assert.EndsWith("/PayMethodSt/AliPayScanCodePay", ga.Events.Single());
+            Assert.Contains("EventInfo_EventValue：AliPayScanCodePay", logged);
         }
 
         [Fact]

@@ -19,6 +19,7 @@ namespace IxdeNia.ViewModels
     {
         private Window _thisWin;
         private bool _isStopFlag;
+        private int _pollingRun;
         private System.Timers.Timer _flushQRCodeTimer;
         private Stopwatch _timeoutWatcher;
         private DateTime _dateTime = DateTime.Now;
@@ -383,10 +384,12 @@ namespace IxdeNia.ViewModels
             {
                 AidedBase.LogProt?.Info("开始轮询订单信息");
                 // A new stopwatch and a cleared stop flag are set for each polling run; they are
-                // fields shared with DestroyTimerResource, which stops both.
+                // fields shared with DestroyTimerResource, which stops both. Each run also takes
+                // its own number, so a loop that a newer run has replaced ends at its next check.
                 _timeoutWatcher = new Stopwatch();
                 _timeoutWatcher.Start();
                 _isStopFlag = false;
+                int run = ++_pollingRun;
                 Task.Factory.StartNew(delegate
                 {
                     string text;
@@ -408,7 +411,7 @@ namespace IxdeNia.ViewModels
                         // flag is checked after the wait so a close or timeout during the sleep
                         // ends the loop without another request.
                         Thread.Sleep(5000);
-                        if (_isStopFlag)
+                        if (_isStopFlag || run != _pollingRun)
                         {
                             return;
                         }
@@ -416,7 +419,7 @@ namespace IxdeNia.ViewModels
                         // The flag is checked again after the request because DestroyTimerResource
                         // may have run while the call was in progress, and a closed window must
                         // not get a toast or a success dialog.
-                        if (_isStopFlag)
+                        if (_isStopFlag || run != _pollingRun)
                         {
                             return;
                         }
@@ -436,12 +439,12 @@ namespace IxdeNia.ViewModels
                         // failure.
                         if (text == "EmbeddedOrderPayFailed")
                         {
-                            if (_isStopFlag)
+                            if (_isStopFlag || run != _pollingRun)
                             {
                                 return;
                             }
                             text = PayYesOrderDetailSever.GetInstance(_orderToken).StatusCode;
-                            if (_isStopFlag)
+                            if (_isStopFlag || run != _pollingRun)
                             {
                                 return;
                             }

@@ -768,9 +768,9 @@ namespace IxdeNia.ViewModels
         /// </summary>
         public bool ISPhoneVerifyRules(string phone, bool isnull = true)
         {
-            // The number is checked after any 86 or +86 prefix is removed. Note that only some
-            // alternatives in this pattern carry both anchors and the \d{8} length check.
-            System.Text.RegularExpressions.Regex regex = new System.Text.RegularExpressions.Regex(@"^(143|146|148|149|166|167|196|198|199|^13(4|5|6|7|9)\d{8}$)|^15(8|2|8)\d{8}$|^18(2|3|4|7|8)\d{8}$");
+            // The number is checked after any 86 or +86 prefix is removed. Every prefix must be
+            // followed by exactly eight digits.
+            System.Text.RegularExpressions.Regex regex = new System.Text.RegularExpressions.Regex(@"^(143|146|148|149|166|167|196|198|199|13(4|5|6|7|9))\d{8}$|^15(8|2|8)\d{8}$|^18(2|3|4|7|8)\d{8}$");
             // When isnull is set, an empty value is reported with the default message rather than
             // the format message.
             if (isnull && string.IsNullOrEmpty(phone))
@@ -821,9 +821,8 @@ namespace IxdeNia.ViewModels
         /// <param name="isnull"></param>
         public bool IsVerifyCodeRules(string verifycode, bool isnull = true)
         {
-            // This pattern is anchored only at the end, so any input ending in six digits matches,
-            // longer input included.
-            System.Text.RegularExpressions.Regex regex = new System.Text.RegularExpressions.Regex(@"[0-9]{6}$");
+            // The code must be exactly six digits.
+            System.Text.RegularExpressions.Regex regex = new System.Text.RegularExpressions.Regex(@"^[0-9]{6}$");
             if (isnull && string.IsNullOrEmpty(verifycode))
             {
                 VerifyCodeErrorMes = Application.Current.TryFindResource("VerifyCodeerror").ToString();

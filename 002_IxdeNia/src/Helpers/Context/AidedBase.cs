@@ -275,12 +275,14 @@ namespace IxdeNia.Helpers.Context
             string key = string.Empty;
             try
             {
-                ManagementClass mc = new ManagementClass("Win32_OperatingSystem");
-                ManagementObjectCollection moc = mc.GetInstances();
-                // WMI reports Name as the caption followed by '|'-separated install paths. Only
-                // the part before the first '|' is kept, and "Microsoft" is removed from it. With
-                // several instances, the last one wins. A failure leaves the result empty.
-                foreach (ManagementObject mo in moc) key = mo["Name"].ToString().Split('|')[0].Replace("Microsoft", "");
+                using (ManagementClass mc = new ManagementClass("Win32_OperatingSystem"))
+                using (ManagementObjectCollection moc = mc.GetInstances())
+                {
+                    // WMI reports Name as the caption followed by '|'-separated install paths. Only
+                    // the part before the first '|' is kept, and "Microsoft" is removed from it. With
+                    // several instances, the last one wins. A failure leaves the result empty.
+                    foreach (ManagementObject mo in moc) key = mo["Name"].ToString().Split('|')[0].Replace("Microsoft", "");
+                }
             }
             catch
             {
@@ -300,7 +302,9 @@ namespace IxdeNia.Helpers.Context
             {
                 // Only the 64/32 flag on the next line decides the result. Any WMI failure in this
                 // block makes the method return "client" instead.
-                new ManagementObjectSearcher("select * from Win32_ComputerSystem").Get().Cast<ManagementObject>().Select(x => x.GetPropertyValue("Manufacturer")).FirstOrDefault();
+                using (var searcher = new ManagementObjectSearcher("select * from Win32_ComputerSystem"))
+                using (var results = searcher.Get())
+                    results.Cast<ManagementObject>().Select(x => x.GetPropertyValue("Manufacturer")).FirstOrDefault();
                 key = Environment.Is64BitOperatingSystem ? "64" : "32";
             }
             catch

@@ -60,10 +60,9 @@ namespace IxdeNia.Helpers.Context
                     AidedBase.GABasePort.SendGAReport((int)ProductType.Purchase, gaAccount, gaAccountKey, category, action, label, true);
                 }
 
-                // The local log is written only when a file named "Log" exists in the program's
-                // base directory. A folder of that name does not satisfy File.Exists, so this
-                // check and the folder used by WriteGALogFile are separate things.
-                if (File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Log")))
+                // The local log is written only when the Log folder that WriteGALogFile writes into
+                // exists in the program's base directory.
+                if (Directory.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Log")))
                 {
                     WriteGALogFile(category, action, label);
                 }
