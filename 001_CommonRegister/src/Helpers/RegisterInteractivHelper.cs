@@ -49,7 +49,7 @@ namespace CommonRegister.Helpers
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        protected void FunStarted(EnumCommonRegisterOperateType type, VMArg<object, bool> args, ViewDataBase database)
+        protected void FunStarted(EnumCommonRegisterOperateType type, VMArg<object, bool> args, ViewDataBase viewData)
         {
 
         }
@@ -163,16 +163,16 @@ namespace CommonRegister.Helpers
                     viewData.ResultValue = 0;
                     return;
                 }
-                Action b = () =>
+                Action showDialog = () =>
                 {
                     var title = ViewHelper.GetResource("Peasy.Dialog.LimitedUsage.Title");
                     var msg = ViewHelper.GetResource("Common.Logon.VIPLimited");
-                    var v = new MessageBoxView(title, msg, "");
-                    DialogHelper.ShowSingtonDialog(v, 422, "", null);
+                    var messageBox = new MessageBoxView(title, msg, "");
+                    DialogHelper.ShowSingtonDialog(messageBox, 422, "", null);
                     CommonUrlAction.OnGACollect("Unlogin", "Popup", "");
                     // DialogResult is a nullable bool, so comparing with true treats both false
                     // and null (the dialog was closed without a choice) as declining the offer.
-                    if (true == v.DialogResult)
+                    if (true == messageBox.DialogResult)
                     {
                         CommonUrlAction.OnGACollect("Unlogin", "Buy Vip", "");
                         NewRegisterBuyHelper.ShowLogonView();
@@ -183,7 +183,7 @@ namespace CommonRegister.Helpers
                 var dispatcher = Application.Current?.Dispatcher;
                 // Invoke is synchronous, so the handler returns only after the dialog has closed
                 // and any follow-up sign-in window has been opened.
-                dispatcher?.Invoke(b);
+                dispatcher?.Invoke(showDialog);
                 return;
             }
         }
@@ -191,7 +191,7 @@ namespace CommonRegister.Helpers
         #endregion
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        protected void FunResult(EnumResultType type, ViewDataBase database)
+        protected void FunResult(EnumResultType type, ViewDataBase viewData)
         {
 
         }

@@ -26,20 +26,20 @@ namespace CommonRegister.ViewModels
         /// <summary>
         /// 页面方法开始调用
         /// </summary>
-        /// <param name="obj">操作类型</param>
+        /// <param name="operateType">操作类型</param>
         /// <param name="arg">带回的参数</param>
-        protected int OnVMProcessStarted(EnumCommonRegisterOperateType obj, object arg = null)
+        protected int OnVMProcessStarted(EnumCommonRegisterOperateType operateType, object arg = null)
         {
-            ViewData.CurrentOperate = obj;
+            ViewData.CurrentOperate = operateType;
 
             // ReturnObj starts true, so with no subscriber the step proceeds. A subscriber vetoes
             // the step by setting it to false.
             var ret = new VMArg<object, bool>(arg) { ReturnObj = true };
 
-            LogHelper.WriteLog($"执行页面方法{obj}开始: {GetType()}");
+            LogHelper.WriteLog($"执行页面方法{operateType}开始: {GetType()}");
 
             if (VMActionProcessStartedWithArg != null)
-                VMActionProcessStartedWithArg(obj, ret, ViewData);
+                VMActionProcessStartedWithArg(operateType, ret, ViewData);
 
             // A veto yields 200005, and the step's function is then skipped.
             if (!ret.ReturnObj)
@@ -50,16 +50,16 @@ namespace CommonRegister.ViewModels
         /// <summary>
         /// 页面处理完毕
         /// </summary>
-        /// <param name="obj">操作类型</param>
+        /// <param name="operateType">操作类型</param>
         /// <param name="res">方法返回值</param>
-        protected void OnVMProcessComplete(EnumCommonRegisterOperateType obj, int res)
+        protected void OnVMProcessComplete(EnumCommonRegisterOperateType operateType, int res)
         {
             ViewData.ResultValue = res;
 
-            LogHelper.WriteLog($"执行页面方法{obj}结束返回{res}: {ViewData.ResultType} {GetType()}");
+            LogHelper.WriteLog($"执行页面方法{operateType}结束返回{res}: {ViewData.ResultType} {GetType()}");
 
             if (VMActionProcessEnded != null)
-                VMActionProcessEnded(obj, ViewData);
+                VMActionProcessEnded(operateType, ViewData);
         }
 
         protected virtual void OnVMReturnResult()

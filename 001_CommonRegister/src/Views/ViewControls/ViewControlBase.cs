@@ -292,16 +292,16 @@ namespace CommonRegister.Views.ViewControls
                 }));
         }
 
-        private void VMResult(EnumResultType resultType, ViewDataBase arg2)
+        private void VMResult(EnumResultType resultType, ViewDataBase viewData)
         {
             this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(() =>
             {
                 try
                 {
-                    // The log reads arg2.CurrentOperate inside the try, so a null arg2 is only
-                    // logged and OnViewShowResult is not called.
-                    LogHelper.WriteLog(string.Format("{0}向{2}发送结果.{1}", arg2.CurrentOperate, resultType, this.GetType()));
-                    OnViewShowResult(resultType, arg2);
+                    // The log reads viewData.CurrentOperate inside the try, so a null viewData is
+                    // only logged and OnViewShowResult is not called.
+                    LogHelper.WriteLog(string.Format("{0}向{2}发送结果.{1}", viewData.CurrentOperate, resultType, this.GetType()));
+                    OnViewShowResult(resultType, viewData);
                 }
                 catch (Exception ex)
                 {
