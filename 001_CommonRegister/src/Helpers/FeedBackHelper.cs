@@ -216,12 +216,12 @@ namespace CommonRegister.Helpers
                 {
                     if (Path.GetExtension(file).ToLower().Contains(fileType))//加不加something(* 时) 则匹配任何类型的文件
                     {
-                        string test = saveFilePath + "\\" + Path.GetFileName(file);
+                        string targetFile = saveFilePath + "\\" + Path.GetFileName(file);
                         // Files already present in the target are left as they are, so an earlier
                         // copy is kept.
-                        if (!File.Exists(test))
+                        if (!File.Exists(targetFile))
                         {
-                            File.Copy(file, test, true);
+                            File.Copy(file, targetFile, true);
                         }
                     }
                     continue;

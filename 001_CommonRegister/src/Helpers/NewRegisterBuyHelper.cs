@@ -290,12 +290,12 @@ namespace CommonRegister.Helpers
                 try
                 {
                     //取得操作系统
-                    var moc2 = new ManagementClass("Win32_OperatingSystem");
-                    var mocColl2 = moc2.GetInstances();
+                    var osClass = new ManagementClass("Win32_OperatingSystem");
+                    var osInstances = osClass.GetInstances();
                     string osname = string.Empty;
                     // Keeps the Caption of the last instance returned; if there are none, osname
                     // stays empty and only the bitness suffix is sent.
-                    foreach (ManagementObject mo in mocColl2)
+                    foreach (ManagementObject mo in osInstances)
                     {
                         osname = mo["Caption"]?.ToString();
                     }
@@ -579,8 +579,8 @@ namespace CommonRegister.Helpers
                     }
                     break;
             }
-            var vm = new MessageBoxView(title, msg, subMsg);
-            DialogHelper.ShowDialog(vm, 522);
+            var messageBox = new MessageBoxView(title, msg, subMsg);
+            DialogHelper.ShowDialog(messageBox, 522);
 
             // The dialog buttons mean different things per case. For 200016, false goes to logon
             // and true opens the purchase help. For 200006, only analytics events are sent. For
@@ -590,12 +590,12 @@ namespace CommonRegister.Helpers
                 CommonUrlAction.OnGACollect("device_alertpop_servererr", "device_refresheagain", "");
                 // DialogResult is nullable; a null result (dialog dismissed) sends only the first
                 // event here.
-                if (false == vm.DialogResult)
+                if (false == messageBox.DialogResult)
                 {
                     CommonUrlAction.OnGACollect("device_alertpop_servererr", "device_gotoaccountcheckdevice", "");
                     ShowLogonView();
                 }
-                else if (true == vm.DialogResult)
+                else if (true == messageBox.DialogResult)
                 {
                     CommonUrlAction.OnGACollect("device_alertpop_servererr", "device_help", "");
                     CommonUrlAction.OnOfficalBuyProduct(EnumBuyType.Logon);
@@ -604,14 +604,14 @@ namespace CommonRegister.Helpers
             else if (resid == 200006)
             {
                 CommonUrlAction.OnGACollect("device_alertpop", "device_close", "");
-                if (true == vm.DialogResult)
+                if (true == messageBox.DialogResult)
                 {
                     CommonUrlAction.OnGACollect("device_alertpop", "device_help", "");
                 }
             }
             else
             {
-                if (true == vm.DialogResult)
+                if (true == messageBox.DialogResult)
                 {
                     ShowLogonView();
                 }

@@ -23,7 +23,7 @@ namespace CommonRegister.Helpers
     {
         #region 字段
 
-        private static CultureInfo _languageTP;                                                     //自动检查时使用的语言
+        private static CultureInfo _autoCheckLanguage;                                              //自动检查时使用的语言
         private static Window _owner;                                                               //自动检查时注册窗口的所有者
         private static bool IsAutoCheck;                                                            //是否处于自动检查中
         protected static Window _registerWindow;                                                    //当前显示的注册窗口
@@ -37,7 +37,7 @@ namespace CommonRegister.Helpers
         /// </summary>
         static RegisterHelper()
         {
-            _languageTP = new CultureInfo("tr");                                                   //用于自动注册中判断是否要展示土耳其文的界面
+            _autoCheckLanguage = new CultureInfo("tr");                                            //用于自动注册中判断是否要展示土耳其文的界面
             _owner = null;
             IsAutoCheck = false;                                                                   //自动注册默认为false
             _registerWindow = null;                                                                     //请引窗体为null
@@ -355,7 +355,7 @@ namespace CommonRegister.Helpers
             IsAutoCheck = true;
             // Culture and owner are stored because the handler runs later, possibly on another
             // thread, and needs them to build its window.
-            _languageTP = culture;
+            _autoCheckLanguage = culture;
             _owner = winOwner;
         }
 
@@ -435,8 +435,8 @@ namespace CommonRegister.Helpers
                         // set above are what it displays.
                         window.DataContext = MainViewModel.Instance;                             //只有一个实例,否则还需要执行一个accountID的传递
                         MainViewModel.Instance.InitImages();                                                     //加载各类图片
-                        MainViewModel.Instance.CurrentLanguage = _languageTP;
-                        if (_languageTP.TwoLetterISOLanguageName == "ar")
+                        MainViewModel.Instance.CurrentLanguage = _autoCheckLanguage;
+                        if (_autoCheckLanguage.TwoLetterISOLanguageName == "ar")
                         {
                             window.FlowDirection = FlowDirection.RightToLeft;
                         }

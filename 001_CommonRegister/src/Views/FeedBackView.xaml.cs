@@ -267,13 +267,13 @@ namespace CommonRegister.Views
                         {
                             // The loop writes until Read returns 0. The last Write then has length
                             // 0 and adds nothing.
-                            int sreadle;
+                            int bytesRead;
                             do
                             {
-                                sreadle = stream.Read(buffer, 0, buffer.Length);
-                                zipStream.Write(buffer, 0, sreadle);
+                                bytesRead = stream.Read(buffer, 0, buffer.Length);
+                                zipStream.Write(buffer, 0, bytesRead);
                             }
-                            while (sreadle > 0);
+                            while (bytesRead > 0);
                         }
                     }
                     zipStream.Finish();
