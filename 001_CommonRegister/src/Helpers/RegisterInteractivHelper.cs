@@ -35,12 +35,12 @@ namespace CommonRegister.Helpers
             // only some of the handlers attached.
             try
             {
-                RegisterViewModelBase.VMActionProcessStartedWithArg += FunStarted;
+                RegisterViewModelBase.VMActionProcessStartedWithArg += OnVMActionProcessStarted;
                 // Both ProcessEnded handlers are called in the order they were subscribed, so
                 // analytics are recorded before the dialog handler can block on the UI thread.
                 RegisterViewModelBase.VMActionProcessEnded += OnVMActionProcessEndedForGA;
                 RegisterViewModelBase.VMActionProcessEnded += OnVMActionProcessEndedForTipsAtUnloginSucces;
-                RegisterViewModelBase.VMActionResult += FunResult;
+                RegisterViewModelBase.VMActionResult += OnVMActionResult;
             }
             catch
             {
@@ -49,7 +49,7 @@ namespace CommonRegister.Helpers
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        protected void FunStarted(EnumCommonRegisterOperateType type, VMArg<object, bool> args, ViewDataBase viewData)
+        protected void OnVMActionProcessStarted(EnumCommonRegisterOperateType type, VMArg<object, bool> args, ViewDataBase viewData)
         {
 
         }
@@ -191,7 +191,7 @@ namespace CommonRegister.Helpers
         #endregion
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        protected void FunResult(EnumResultType type, ViewDataBase viewData)
+        protected void OnVMActionResult(EnumResultType type, ViewDataBase viewData)
         {
 
         }
