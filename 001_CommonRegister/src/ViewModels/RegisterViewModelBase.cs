@@ -43,7 +43,7 @@ namespace CommonRegister.ViewModels
 
             // A veto yields 200005, and the step's function is then skipped.
             if (!ret.ReturnObj)
-                return ret.ReturnObj ? 0 : 200005;//页面显示前做处理出现错误
+                return ret.ReturnObj ? 0 : (int)EnumResultType.Vetoed;//页面显示前做处理出现错误
             return 0;
         }
 
@@ -72,7 +72,7 @@ namespace CommonRegister.ViewModels
             // A pending stop request overwrites any earlier result with 200001. Any non-zero
             // result, not just a stop, tells the caller to stop.
             if (this.ViewData.IsStopping)
-                this.ViewData.ResultValue = 200001;
+                this.ViewData.ResultValue = (int)EnumResultType.Stop;
 
             return ViewData.ResultValue != 0;
         }
@@ -91,7 +91,7 @@ namespace CommonRegister.ViewModels
                 // Exceptions never escape. They become 200003, and the completion callback below
                 // still runs.
                 LogHelper.WriteErrorLog($"页面方法{oper}主动调用方法出现异常:{ex.Message} {GetType()}");
-                ret = 200003;
+                ret = (int)EnumResultType.Exception;
             }
 
             // Runs on every path, including veto and exception, so each started event is paired
@@ -128,13 +128,13 @@ namespace CommonRegister.ViewModels
                 catch (Exception ex)
                 {
                     LogHelper.WriteErrorLog($"执行方法{func.Method.Name}出现异常:{ex.Message} {this.GetType().Name}");
-                    ret = 200003;
+                    ret = (int)EnumResultType.Exception;
                 }
                 ViewData.IsRunning = false;
                 // Checked after the function returns, so a stop request made during the run
                 // overrides whatever result it produced, including success.
                 if (ViewData.IsStopping)
-                    ret = 200001;//请求退出
+                    ret = (int)EnumResultType.Stop;//请求退出
                 ViewData.IsStopping = false;
 
                 ViewData.ResultValue = ret;
