@@ -684,7 +684,7 @@ namespace CommonRegister.Helpers
             // the callback having run before return.
             if (LogonViewModel?.ViewData?.UserInfo == null) return null;
 
-            var res = (AccountOrdersResponseData)null;
+            AccountOrdersResponseData res = null;
 
             CommonRegister.HelpersInternal.HttpClientHelper.GetInfo<AccountOrdersResponseData>(token, AccountApi.OrdersApi, null, (responsejson) =>
             {
@@ -705,7 +705,7 @@ namespace CommonRegister.Helpers
             // the callback having run before return.
             if (LogonViewModel?.ViewData?.UserInfo == null) return null;
 
-            var res = (AccountPermissionsResponseData)null;
+            AccountPermissionsResponseData res = null;
 
             CommonRegister.HelpersInternal.HttpClientHelper.GetInfo<AccountPermissionsResponseData>(token, AccountApi.ProductsPermissionsApi, null, (responsejson) =>
             {

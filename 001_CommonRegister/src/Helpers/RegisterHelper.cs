@@ -90,7 +90,7 @@ namespace CommonRegister.Helpers
             // culture's resources.
             MainViewModel.Instance.RegisterErrorInfo = Application.Current.TryFindResource("RegisterExceed").ToString() + Environment.NewLine +
                 string.Format(Application.Current.TryFindResource("RegisterInfoRequest").ToString(),
-                ((Application.Current as Application).Resources[("ProductName")]));
+                Application.Current.Resources["ProductName"]);
             ShowRegisterWin(culture, productName, owner, RegisterState.BlackOrWithOutAccount);
         }
 
@@ -109,7 +109,7 @@ namespace CommonRegister.Helpers
             {
                 MainViewModel.Instance.RegisterErrorInfo = Application.Current.TryFindResource("RegisterExceed").ToString() + Environment.NewLine +
                     string.Format(Application.Current.TryFindResource("RegisterInfoRequest").ToString(),
-                    ((Application.Current as Application).Resources[("ProductName")]));
+                    Application.Current.Resources["ProductName"]);
             }
             // 跳转至输入序列号的界面
             ShowRegisterWin(ResourceDictionaryHelper.CurrentCulture, ResourceDictionaryHelper.ProductInfo.ProductName, owner, RegisterState.BlackOrWithOutAccount);
@@ -200,7 +200,7 @@ namespace CommonRegister.Helpers
             // A blank name leaves the previous ProductName resource in place.
             if (!string.IsNullOrWhiteSpace(productName))
             {
-                (Application.Current as Application).Resources["ProductName"] = productName;
+                Application.Current.Resources["ProductName"] = productName;
                 MainViewModel.Instance.ProductName = productName;
             }
             MainViewModel.Instance.CurrentLanguage = culture;
@@ -419,7 +419,7 @@ namespace CommonRegister.Helpers
                                 return;
                         }
                         errorInfo = errorInfo + Environment.NewLine +
-                            string.Format(Application.Current.TryFindResource("RegisterInfoRequest").ToString(), (Application.Current as Application).Resources[("ProductName")]);
+                            string.Format(Application.Current.TryFindResource("RegisterInfoRequest").ToString(), Application.Current.Resources["ProductName"]);
 
                         // A window is shown only when AutoRgState is ShowPrompt and IsAutoCheck is
                         // set. Opening a dialog through ShowRegisterWin or ShowRegisterInfoWin

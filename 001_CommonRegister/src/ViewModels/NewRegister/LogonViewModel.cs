@@ -252,7 +252,7 @@ namespace CommonRegister.ViewModels.NewRegister
                 var ids = devices;
                 foreach (var item in ids)
                 {
-                    CommonRegister.HelpersInternal.RegEditHelper.AddRegisteryDevice((string)RegEditHelper.ProductInfoPath, NewRegisterCodeKey, item);
+                    CommonRegister.HelpersInternal.RegEditHelper.AddRegisteryDevice(RegEditHelper.ProductInfoPath, NewRegisterCodeKey, item);
                 }
             }
         }
@@ -295,7 +295,7 @@ namespace CommonRegister.ViewModels.NewRegister
                 FormatInfos();
                 //添加个人信息
                 string userinfoEncryptString = ConvertHelper.EncryptObject(ViewData.UserInfo);
-                CommonRegister.HelpersInternal.RegEditHelper.SetRegistryData((string)RegEditHelper.ProductInfoPath, RegEditHelper.ReginfoKey, userinfoEncryptString, "");
+                CommonRegister.HelpersInternal.RegEditHelper.SetRegistryData(RegEditHelper.ProductInfoPath, RegEditHelper.ReginfoKey, userinfoEncryptString, "");
             }
             catch (Exception e)
             {
@@ -450,10 +450,10 @@ namespace CommonRegister.ViewModels.NewRegister
         private bool SyncDevicesInfoRemoteAndLocal()
         {
             var remoteDevices = QueryDevicesFromService();
-            var localDevices = CommonRegister.HelpersInternal.RegEditHelper.GetRegistryDevices((string)RegEditHelper.ProductInfoPath, NewRegisterCodeKey, true);
+            var localDevices = CommonRegister.HelpersInternal.RegEditHelper.GetRegistryDevices(RegEditHelper.ProductInfoPath, NewRegisterCodeKey, true);
             var newRemoteItem = remoteDevices.Except(localDevices).ToArray();
             var newLocalItem = localDevices.Except(remoteDevices).ToArray();
-            if (((IEnumerable<string>)newRemoteItem).Count() > 0)
+            if (newRemoteItem.Count() > 0)
             {
                 //本地没的 加到本地
                 SaveDevices(newRemoteItem);
@@ -469,9 +469,9 @@ namespace CommonRegister.ViewModels.NewRegister
         private void CleanOldRegisterInfo()
         {
             System.Collections.Generic.List<string> keysToDelete = new System.Collections.Generic.List<string>();
-            keysToDelete.Add((string)RegEditHelper.OldRegInfoKey);
-            keysToDelete.Add((string)RegEditHelper.ReginfoKey);
-            CommonRegister.HelpersInternal.RegEditHelper.DeleteRegistryData((string)RegEditHelper.ProductInfoPath, keysToDelete, string.Empty);
+            keysToDelete.Add(RegEditHelper.OldRegInfoKey);
+            keysToDelete.Add(RegEditHelper.ReginfoKey);
+            CommonRegister.HelpersInternal.RegEditHelper.DeleteRegistryData(RegEditHelper.ProductInfoPath, keysToDelete, string.Empty);
         }
 
 

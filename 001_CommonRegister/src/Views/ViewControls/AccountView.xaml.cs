@@ -54,11 +54,10 @@ namespace CommonRegister.Views.ViewControls
         {
             string token = null;
 
-            // FormatInfos runs before the token is read, so it runs even if the cast below fails.
+            // FormatInfos runs before the token is read, so it runs even when no user is signed
+            // on and reading the token throws before any request is sent.
             NewRegisterBuyHelper.LogonViewModel.FormatInfos();
-            // The cast assumes UserInfo holds a LogonResponseData; any other type throws
-            // InvalidCastException here, before any request is sent.
-            token = ((LogonResponseData)NewRegisterBuyHelper.UserInfo).access_token;
+            token = NewRegisterBuyHelper.UserInfo.access_token;
             CommonRegister.Helpers.CommonUrlAction.OnGACollect("StLk","FC","");
 
             LogonViewModel logon = NewRegisterBuyHelper.LogonViewModel;
@@ -104,7 +103,7 @@ namespace CommonRegister.Views.ViewControls
                     // The overlay is hidden only when authorization returns, whether it succeeded
                     // or failed; the order and permission results do not hide it.
                     this.gridLoading.Visibility = Visibility.Collapsed;
-                    if ((EnumResultType)viewData.ResultType != EnumResultType.Right)
+                    if (viewData.ResultType != EnumResultType.Right)
                     {
                         CommonRegister.Helpers.CommonUrlAction.OnGACollect("StLk", "Ath", "E_Ath");
                     }
