@@ -72,8 +72,7 @@ namespace CommonRegister.Helpers
                     // Each failure is recorded twice: once as a generic failure under GALevel1,
                     // then once more with a specific reason under GAAction.
                     CommonUrlAction.OnGACollect(RS.GACategory, RS.GALevel1, GAResource.LogInFailed);
-                    EnumResultType e_ResultType = viewData.ResultType;
-                    switch (e_ResultType)
+                    switch (viewData.ResultType)
                     {
                         case EnumResultType.Expired:
                             {

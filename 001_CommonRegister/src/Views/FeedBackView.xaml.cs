@@ -123,8 +123,7 @@ namespace CommonRegister.Views
             if (_language.TwoLetterISOLanguageName == "ar")
                 dialogMessageBox.FlowDirection = FlowDirection.RightToLeft;
             dialogMessageBox.Owner = this;
-            var taskFactory = Task.Factory;
-            taskFactory.StartNew(() =>
+            Task.Factory.StartNew(() =>
             {
                 bool isresult = false;
                 Thread.Sleep(100);
@@ -157,7 +156,7 @@ namespace CommonRegister.Views
                                 // Images are renamed by position and keep their extension. For
                                 // example, a.jpg and b.png become picture1.jpg and picture2.png.
                                 // Overwrite is on, so a leftover name can't make the copy fail.
-                                File.Copy(imgName.ToString(), String.Format(@"{0}\picture{1}{2}", targetPath, imgNumber, Path.GetExtension(imgName)), true);
+                                File.Copy(imgName, String.Format(@"{0}\picture{1}{2}", targetPath, imgNumber, Path.GetExtension(imgName)), true);
                                 imgNumber += 1;
                             }
                         }
@@ -175,7 +174,7 @@ namespace CommonRegister.Views
                             int imgNumber = 1;
                             foreach (string imgName in imgNameFileList)
                             {
-                                File.Copy(imgName.ToString(), string.Format(@"{0}\picture{1}{2}", targetPath, imgNumber, Path.GetExtension(imgName.ToString())), true);
+                                File.Copy(imgName, string.Format(@"{0}\picture{1}{2}", targetPath, imgNumber, Path.GetExtension(imgName)), true);
                                 imgNumber += 1;
                             }
                             FeedBackCreateZipFile(targetPath, attextFileDir);

@@ -249,8 +249,7 @@ namespace CommonRegister.ViewModels.NewRegister
         {
             if (devices != null && devices.Length > 0)
             {
-                var ids = devices;
-                foreach (var item in ids)
+                foreach (var item in devices)
                 {
                     CommonRegister.HelpersInternal.RegEditHelper.AddRegisteryDevice(RegEditHelper.ProductInfoPath, NewRegisterCodeKey, item);
                 }
