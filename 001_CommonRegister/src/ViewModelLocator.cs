@@ -1,6 +1,5 @@
 using CommonRegister.Helpers;
 using CommonRegister.Models;
-using System.Runtime.CompilerServices;
 using TS.MvvmLight;
 
 namespace CommonRegister
@@ -19,7 +18,6 @@ namespace CommonRegister
         /// <summary>
         /// Initializes a new instance of the ViewModelLocator class.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         static ViewModelLocator()
         {
             // The instance is created before the design-mode check, so Instance is never null,
@@ -37,14 +35,12 @@ namespace CommonRegister
 
         public static ViewModelLocator Instance
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _instance;
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         static void ConfigPage()
         {
 
@@ -56,11 +52,9 @@ namespace CommonRegister
         /// </summary>
         internal LogonViewData LoginUserVM
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return Helpers.NewRegisterBuyHelper.LogonViewModel.ViewData; }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void Clear()
         {
         }
@@ -68,7 +62,6 @@ namespace CommonRegister
         /// <summary>
         /// Initializes a new instance of the ViewModelLocator class.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public ViewModelLocator()
         {
         }

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
 using System.Windows;
 using CommonRegister.Enums;
 using CommonRegister.Helpers;
@@ -16,19 +15,17 @@ namespace CommonRegister.Helpers
         private static RegisterInteractivHelper _instance = new RegisterInteractivHelper();
         public static RegisterInteractivHelper Instance
         {
-            [MethodImpl(MethodImplOptions.NoInlining)] get
+            get
             {
                 return _instance;
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private RegisterInteractivHelper()
         {
             InitViewModelEvents();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected void InitViewModelEvents()
         {
             // Any exception while subscribing is swallowed, so a failure partway through can leave
@@ -48,7 +45,6 @@ namespace CommonRegister.Helpers
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected void OnVMActionProcessStarted(EnumCommonRegisterOperateType type, VMArg<object, bool> args, ViewDataBase viewData)
         {
 
@@ -56,7 +52,6 @@ namespace CommonRegister.Helpers
 
         #region GA
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected void OnVMActionProcessEndedForGA(EnumCommonRegisterOperateType operatetype, ViewDataBase viewData)
         {
             // Foreground and background sign-ins are counted together. Every other operation type
@@ -129,7 +124,6 @@ namespace CommonRegister.Helpers
 
         #region TipsAtUnloginSucces
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected void OnVMActionProcessEndedForTipsAtUnloginSucces(EnumCommonRegisterOperateType operatetype, ViewDataBase viewData)
         {
             bool showTips = false;
@@ -189,7 +183,6 @@ namespace CommonRegister.Helpers
 
         #endregion
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected void OnVMActionResult(EnumResultType type, ViewDataBase viewData)
         {
 

@@ -235,7 +235,6 @@ namespace CommonRegister.HelpersInternal
                     FrameworkPropertyMetadataOptions.Inherits));
 
         /// <summary>边角弧度</summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [AttachedPropertyBrowsableForType(typeof(FrameworkElement))]
         public static CornerRadius GetCornerRadius(DependencyObject obj)
         {
@@ -251,7 +250,6 @@ namespace CommonRegister.HelpersInternal
         /// Setting a value marks the element for re-render because the metadata has AffectsRender.
         /// The value is also inherited by the element's visual and logical children.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void SetCornerRadius(DependencyObject obj, CornerRadius value)
         {
             obj.SetValue(CornerRadiusProperty, value);
@@ -262,7 +260,6 @@ namespace CommonRegister.HelpersInternal
         /// CornerRadius2 is a separate inherited value, independent of CornerRadius. Setting one
         /// never changes the other. Its default is also 0 on all corners.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [AttachedPropertyBrowsableForType(typeof(FrameworkElement))]
         public static CornerRadius GetCornerRadius2(DependencyObject obj)
         {
@@ -270,7 +267,6 @@ namespace CommonRegister.HelpersInternal
         }
 
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void SetCornerRadius2(DependencyObject obj, CornerRadius value)
         {
             obj.SetValue(CornerRadius2Property, value);
@@ -282,7 +278,6 @@ namespace CommonRegister.HelpersInternal
         /// element or an ancestor. Going through GetAttachedValue gives the same result as calling
         /// GetValue directly.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [AttachedPropertyBrowsableForType(typeof(FrameworkElement))]
         public static Brush GetPressCheckBrush(DependencyObject obj)
         {
@@ -290,7 +285,6 @@ namespace CommonRegister.HelpersInternal
         }
 
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void SetPressCheckBrush(DependencyObject obj, Brush value)
         {
             SetAttachedValue(obj, PressCheckBrushProperty, value);
@@ -301,7 +295,6 @@ namespace CommonRegister.HelpersInternal
         /// The default is null, and the value is inherited, so one DisableBrush set on a container
         /// applies to every descendant template that reads it.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [AttachedPropertyBrowsableForType(typeof(FrameworkElement))]
         public static Brush GetDisableBrush(DependencyObject obj)
         {
@@ -309,7 +302,6 @@ namespace CommonRegister.HelpersInternal
         }
 
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void SetDisableBrush(DependencyObject obj, Brush value)
         {
             obj.SetValue(DisableBrushProperty, value);
@@ -320,7 +312,6 @@ namespace CommonRegister.HelpersInternal
         /// This reads directly with GetValue while the matching setter goes through
         /// SetAttachedValue. Both reach the same property, so mixing the two paths changes nothing.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [AttachedPropertyBrowsableForType(typeof(FrameworkElement))]
         public static Brush GetForeOverBrush(DependencyObject obj)
         {
@@ -328,7 +319,6 @@ namespace CommonRegister.HelpersInternal
         }
 
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void SetForeOverBrush(DependencyObject obj, Brush value)
         {
             SetAttachedValue(obj, ForeOverBrushProperty, value);
@@ -339,7 +329,6 @@ namespace CommonRegister.HelpersInternal
         /// The default is null. The cast to Brush succeeds on null and on any Brush-derived value,
         /// because the property only accepts Brush.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [AttachedPropertyBrowsableForType(typeof(FrameworkElement))]
         public static Brush GetForePressCheckBrush(DependencyObject obj)
         {
@@ -347,7 +336,6 @@ namespace CommonRegister.HelpersInternal
         }
 
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void SetForePressCheckBrush(DependencyObject obj, Brush value)
         {
             obj.SetValue(ForePressCheckBrushProperty, value);
@@ -358,7 +346,6 @@ namespace CommonRegister.HelpersInternal
         /// The default is null. This value is inherited like the rest, so a control placed inside
         /// another styled control picks up the outer value unless it sets its own.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [AttachedPropertyBrowsableForType(typeof(FrameworkElement))]
         public static Brush GetForeDisableBrush(DependencyObject obj)
         {
@@ -366,7 +353,6 @@ namespace CommonRegister.HelpersInternal
         }
 
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void SetForeDisableBrush(DependencyObject obj, Brush value)
         {
             obj.SetValue(ForeDisableBrushProperty, value);
@@ -377,7 +363,6 @@ namespace CommonRegister.HelpersInternal
         /// The property type is object, so any content can be stored, such as a geometry, an image
         /// or a string. How it is shown depends on the template that reads it. The default is null.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [AttachedPropertyBrowsableForType(typeof(FrameworkElement))]
         public static object GetDisableIcon(DependencyObject obj)
         {
@@ -385,7 +370,6 @@ namespace CommonRegister.HelpersInternal
         }
 
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void SetDisableIcon(DependencyObject obj, object value)
         {
             obj.SetValue(DisableIconProperty, value);
@@ -395,7 +379,6 @@ namespace CommonRegister.HelpersInternal
         /// <summary>
         /// The default is default(object), which is null, the same as the other icon properties.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [AttachedPropertyBrowsableForType(typeof(FrameworkElement))]
         public static object GetThirdIcon(DependencyObject obj)
         {
@@ -403,7 +386,6 @@ namespace CommonRegister.HelpersInternal
         }
 
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void SetThirdIcon(DependencyObject obj, object value)
         {
             obj.SetValue(ThirdIconProperty, value);
@@ -414,7 +396,6 @@ namespace CommonRegister.HelpersInternal
         /// The property type is object and the default is null. Because the value is inherited, a
         /// press icon set on a container would also reach nested controls whose templates read it.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [AttachedPropertyBrowsableForType(typeof(FrameworkElement))]
         public static object GetPressIcon(DependencyObject obj)
         {
@@ -422,7 +403,6 @@ namespace CommonRegister.HelpersInternal
         }
 
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void SetPressIcon(DependencyObject obj, object value)
         {
             SetAttachedValue(obj, PressIconProperty, value);
@@ -433,7 +413,6 @@ namespace CommonRegister.HelpersInternal
         /// The default is null. The value is read directly here but written through
         /// SetAttachedValue; both reach the same property.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [AttachedPropertyBrowsableForType(typeof(FrameworkElement))]
         public static object GetPressCheckIcon(DependencyObject obj)
         {
@@ -441,7 +420,6 @@ namespace CommonRegister.HelpersInternal
         }
 
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void SetPressCheckIcon(DependencyObject obj, object value)
         {
             SetAttachedValue(obj, PressCheckIconProperty, value);
@@ -452,7 +430,6 @@ namespace CommonRegister.HelpersInternal
         /// The default is null. With no value set anywhere up the tree, templates that bind to it
         /// get no hover brush.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [AttachedPropertyBrowsableForType(typeof(FrameworkElement))]
         public static Brush GetOverBrush(DependencyObject obj)
         {
@@ -460,7 +437,6 @@ namespace CommonRegister.HelpersInternal
         }
 
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void SetOverBrush(DependencyObject obj, Brush value)
         {
             SetAttachedValue(obj, OverBrushProperty, value);
@@ -471,7 +447,6 @@ namespace CommonRegister.HelpersInternal
         /// The default is Orientation.Horizontal, so an unset element reads Horizontal rather than
         /// an empty value.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [AttachedPropertyBrowsableForType(typeof(FrameworkElement))]
         public static Orientation GetOrientation(DependencyObject obj)
         {
@@ -479,7 +454,6 @@ namespace CommonRegister.HelpersInternal
         }
 
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void SetOrientation(DependencyObject obj, Orientation value)
         {
             obj.SetValue(OrientationProperty, value);
@@ -490,7 +464,6 @@ namespace CommonRegister.HelpersInternal
         /// The default is null, not an empty string. Callers comparing the result should allow for
         /// null. The cast to string accepts null.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [AttachedPropertyBrowsableForType(typeof(FrameworkElement))]
         public static string GetText(DependencyObject obj)
         {
@@ -498,7 +471,6 @@ namespace CommonRegister.HelpersInternal
         }
 
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void SetText(DependencyObject obj, string value)
         {
             SetAttachedValue(obj, TextProperty, value);
@@ -509,7 +481,6 @@ namespace CommonRegister.HelpersInternal
         /// The default is a Thickness of 0 on all sides. This Padding is separate from
         /// Control.Padding; setting one does not change the other.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [AttachedPropertyBrowsableForType(typeof(FrameworkElement))]
         public static Thickness GetPadding(DependencyObject obj)
         {
@@ -517,7 +488,6 @@ namespace CommonRegister.HelpersInternal
         }
 
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void SetPadding(DependencyObject obj, Thickness value)
         {
             obj.SetValue(PaddingProperty, value);
@@ -528,7 +498,6 @@ namespace CommonRegister.HelpersInternal
         /// The default is a Thickness of 0 on all sides. This is an inherited value of its own and
         /// is not tied to Border.BorderThickness or any other framework property.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [AttachedPropertyBrowsableForType(typeof(FrameworkElement))]
         public static Thickness GetThickness(DependencyObject obj)
         {
@@ -536,7 +505,6 @@ namespace CommonRegister.HelpersInternal
         }
 
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void SetThickness(DependencyObject obj, Thickness value)
         {
             obj.SetValue(ThicknessProperty, value);
@@ -547,7 +515,6 @@ namespace CommonRegister.HelpersInternal
         /// The default is 0. The unboxing cast to int cannot fail, because the property is
         /// registered as int and SetValue rejects other types.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [AttachedPropertyBrowsableForType(typeof(FrameworkElement))]
         public static int GetIntValue(DependencyObject obj)
         {
@@ -555,7 +522,6 @@ namespace CommonRegister.HelpersInternal
         }
 
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void SetIntValue(DependencyObject obj, int value)
         {
             obj.SetValue(IntValueProperty, value);
@@ -566,7 +532,6 @@ namespace CommonRegister.HelpersInternal
         /// The default is 0d. The value must be set as a double. A boxed int passed through
         /// SetAttachedValue would be rejected by SetValue, because the types must match exactly.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [AttachedPropertyBrowsableForType(typeof(FrameworkElement))]
         public static double GetDoubleValue(DependencyObject obj)
         {
@@ -574,7 +539,6 @@ namespace CommonRegister.HelpersInternal
         }
 
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void SetDoubleValue(DependencyObject obj, double value)
         {
             obj.SetValue(DoubleValueProperty, value);
@@ -584,7 +548,6 @@ namespace CommonRegister.HelpersInternal
         /// <summary>
         /// The default is 0d, so an unset element reads a stroke of zero width.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [AttachedPropertyBrowsableForType(typeof(FrameworkElement))]
         public static double GetStrokeThickness(DependencyObject obj)
         {
@@ -592,7 +555,6 @@ namespace CommonRegister.HelpersInternal
         }
 
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void SetStrokeThickness(DependencyObject obj, double value)
         {
             obj.SetValue(StrokeThicknessProperty, value);
@@ -603,7 +565,6 @@ namespace CommonRegister.HelpersInternal
         /// The default is false. The value is inherited, so a true set on a container makes every
         /// descendant read true unless it sets its own value.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [AttachedPropertyBrowsableForType(typeof(FrameworkElement))]
         public static bool GetBoolValue(DependencyObject obj)
         {
@@ -611,7 +572,6 @@ namespace CommonRegister.HelpersInternal
         }
 
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void SetBoolValue(DependencyObject obj, bool value)
         {
             obj.SetValue(BoolValueProperty, value);
@@ -622,7 +582,6 @@ namespace CommonRegister.HelpersInternal
         /// The default is Visibility.Visible. This value is separate from UIElement.Visibility and
         /// only takes effect where a template binds to it.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [AttachedPropertyBrowsableForType(typeof(FrameworkElement))]
         public static Visibility GetVisibility(DependencyObject obj)
         {
@@ -630,7 +589,6 @@ namespace CommonRegister.HelpersInternal
         }
 
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void SetVisibility(DependencyObject obj, Visibility value)
         {
             obj.SetValue(VisibilityProperty, value);
@@ -641,7 +599,6 @@ namespace CommonRegister.HelpersInternal
         /// The default is 0.0. A template that sizes an icon straight from this value draws it at
         /// zero width until a value is set here or on an ancestor.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [AttachedPropertyBrowsableForType(typeof(FrameworkElement))]
         public static double GetIconWidth(DependencyObject obj)
         {
@@ -649,7 +606,6 @@ namespace CommonRegister.HelpersInternal
         }
 
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void SetIconWidth(DependencyObject obj, double value)
         {
             SetAttachedValue(obj, IconWidthProperty, value);
@@ -660,7 +616,6 @@ namespace CommonRegister.HelpersInternal
         /// The default is 0.0, matching IconWidth. Width and height are independent, so setting one
         /// leaves the other at its own value.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [AttachedPropertyBrowsableForType(typeof(FrameworkElement))]
         public static double GetIconHeight(DependencyObject obj)
         {
@@ -668,7 +623,6 @@ namespace CommonRegister.HelpersInternal
         }
 
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void SetIconHeight(DependencyObject obj, double value)
         {
             obj.SetValue(IconHeightProperty, value);
@@ -679,7 +633,6 @@ namespace CommonRegister.HelpersInternal
         /// The property type is object and the default is null. This is separate from PressIcon2
         /// and the other icon properties.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [AttachedPropertyBrowsableForType(typeof(FrameworkElement))]
         public static object GetIcon2(DependencyObject obj)
         {
@@ -687,7 +640,6 @@ namespace CommonRegister.HelpersInternal
         }
 
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void SetIcon2(DependencyObject obj, object value)
         {
             SetAttachedValue(obj, Icon2Property, value);
@@ -697,7 +649,6 @@ namespace CommonRegister.HelpersInternal
         /// <summary>
         /// The default is null. The getter and setter both go through the object-typed helpers.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [AttachedPropertyBrowsableForType(typeof(FrameworkElement))]
         public static object GetPressIcon2(DependencyObject obj)
         {
@@ -705,7 +656,6 @@ namespace CommonRegister.HelpersInternal
         }
 
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void SetPressIcon2(DependencyObject obj, object value)
         {
             SetAttachedValue(obj, PressIcon2Property, value);
@@ -716,7 +666,6 @@ namespace CommonRegister.HelpersInternal
         /// The default is null. Because it is inherited, one brush set on a container colours the
         /// icons of all descendants whose templates read it.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [AttachedPropertyBrowsableForType(typeof(FrameworkElement))]
         public static Brush GetIconBrush(DependencyObject obj)
         {
@@ -724,7 +673,6 @@ namespace CommonRegister.HelpersInternal
         }
 
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void SetIconBrush(DependencyObject obj, Brush value)
         {
             obj.SetValue(IconBrushProperty, value);
@@ -735,7 +683,6 @@ namespace CommonRegister.HelpersInternal
         /// The default is PlacementMode.Absolute. This is only a stored value; it positions a popup
         /// only where a template binds Popup.Placement to it.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [AttachedPropertyBrowsableForType(typeof(FrameworkElement))]
         public static PlacementMode GetPlacement(DependencyObject obj)
         {
@@ -743,7 +690,6 @@ namespace CommonRegister.HelpersInternal
         }
 
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void SetPlacement(DependencyObject obj, PlacementMode value)
         {
             SetAttachedValue(obj, PlacementProperty, value);
@@ -754,7 +700,6 @@ namespace CommonRegister.HelpersInternal
         /// The default is 0.0, not 1.0. A template that binds an element's Opacity straight to this
         /// value makes that element fully transparent until a value is set here or on an ancestor.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [AttachedPropertyBrowsableForType(typeof(FrameworkElement))]
         public static double GetOpacity(DependencyObject obj)
         {
@@ -762,7 +707,6 @@ namespace CommonRegister.HelpersInternal
         }
 
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void SetOpacity(DependencyObject obj, double value)
         {
             SetAttachedValue(obj, OpacityProperty, value);
@@ -772,7 +716,6 @@ namespace CommonRegister.HelpersInternal
         /// <summary>
         /// The default is Dock.Left. An unset element reads Left rather than an empty value.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [AttachedPropertyBrowsableForType(typeof(FrameworkElement))]
         public static Dock GetDock(DependencyObject obj)
         {
@@ -784,7 +727,6 @@ namespace CommonRegister.HelpersInternal
         /// The value goes through SetAttachedValue. A value of a type other than Dock is rejected
         /// there at run time by SetValue.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void SetDock(DependencyObject obj, Dock value)
         {
             SetAttachedValue(obj, DockProperty, value);

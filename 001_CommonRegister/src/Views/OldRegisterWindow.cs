@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -16,7 +15,6 @@ namespace CommonRegister.Views
     /// </summary>
     public partial class OldRegisterWindow:Window
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public OldRegisterWindow()
         {
             InitializeComponent();
@@ -24,7 +22,6 @@ namespace CommonRegister.Views
             ResourceDictionaryHelper.SetFontFamilyForWindow(this);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void TitleBarGrid_MouseDown(object sender, MouseButtonEventArgs e)
         {
             try
@@ -38,14 +35,12 @@ namespace CommonRegister.Views
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void OnMouseLeftButtonDown(MouseButtonEventArgs e)
         {
             base.OnMouseLeftButtonDown(e);
         }
 
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void OnClosed(EventArgs e)
         {
             base.OnClosed(e);
@@ -59,7 +54,6 @@ namespace CommonRegister.Views
         }
 
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void Win_Loaded(object sender, RoutedEventArgs e)
         {
             var vm = DataContext as MainViewModel;
@@ -89,7 +83,6 @@ namespace CommonRegister.Views
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void Win_Unloaded(object sender, RoutedEventArgs e)
         {
             var vm = DataContext as MainViewModel;
@@ -97,7 +90,6 @@ namespace CommonRegister.Views
                 vm.RegisterEvent;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void Btn_close_Click(object sender, RoutedEventArgs e)
         {
             var vm = DataContext as MainViewModel;
@@ -113,7 +105,6 @@ namespace CommonRegister.Views
             WindowStartupLocation = WindowStartupLocation.CenterOwner;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void Win_SizeChanged(object sender, SizeChangedEventArgs e)
         {
             // Shifting by half the size change keeps the centre fixed: growing from 400 to 500
