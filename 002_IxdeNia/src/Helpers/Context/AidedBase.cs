@@ -94,12 +94,12 @@ namespace IxdeNia.Helpers.Context
                 // A fresh dictionary replaces the old one, so any reference obtained before
                 // InitData keeps the previous session's entries.
                 OldParamenter = new Dictionary<string, string>();
-                string piMa = string.Empty;
+                string empty = string.Empty;
 
-                OldDiscount = piMa;
-                OldPhone = piMa;
+                OldDiscount = empty;
+                OldPhone = empty;
 
-                HttpComboGA = piMa;
+                HttpComboGA = empty;
             }
             catch (Exception ex)
             {
