@@ -63,7 +63,7 @@ namespace IxdeNia.Helpers
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void SetWinBannerIoc(ImageSource banner)
         {
-            WinBannerIoc = (ImageSource)banner;
+            WinBannerIoc = banner;
         }
 
         /// <summary>
@@ -77,7 +77,7 @@ namespace IxdeNia.Helpers
         {
             // Null is stored as given; SetWinFontFamily then leaves windows on their existing
             // font.
-            WinFontFamily = (FontFamily)family;
+            WinFontFamily = family;
         }
         /// <summary>
         /// Must be called for each window after it is created; changing WinFontFamily later does

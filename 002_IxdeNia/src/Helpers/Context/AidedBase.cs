@@ -121,7 +121,7 @@ namespace IxdeNia.Helpers.Context
                 // The existing key is removed before the new value is set, and BeginInit/EndInit
                 // wrap the change as one update. Any failure is only logged, so the caller gets no
                 // signal.
-                ResourceDictionary resource = (ResourceDictionary)Application.Current.Resources;
+                ResourceDictionary resource = Application.Current.Resources;
                 resource.BeginInit();
                 if (resource.Contains(resourceKey)) resource.Remove(resourceKey);
                 resource[resourceKey] = resourceValue;
@@ -185,7 +185,7 @@ namespace IxdeNia.Helpers.Context
             // The path is resolved against the application base directory, not the current
             // directory. Nothing is caught here, so a missing file or invalid JSON throws to the
             // caller. JSON nulls are skipped, which leaves the target's default values in place.
-            return JsonConvert.DeserializeObject<T>(File.ReadAllText($@"{Path.Combine(AppDomain.CurrentDomain.BaseDirectory, jsonName)}"), new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore });
+            return JsonConvert.DeserializeObject<T>(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, jsonName)), new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore });
         }
 
         /// <summary>
