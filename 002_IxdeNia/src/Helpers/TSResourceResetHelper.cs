@@ -203,8 +203,7 @@ namespace IxdeNia.Helpers
         internal static void SetAccentBackcolor(string color)
         {
             // Only this single key is written; unlike SetAccentcolor, no derived keys follow.
-            var thecolor = AidedBase.GetStrColor(color);
-            AidedBase.ResetResource("AccentcolorBackStrColor", thecolor);
+            AidedBase.ResetResource("AccentcolorBackStrColor", AidedBase.GetStrColor(color));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -215,8 +214,7 @@ namespace IxdeNia.Helpers
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void SetErrorPrompt(string color)
         {
-            var thecolor = AidedBase.GetStrColor(color);
-            AidedBase.ResetResource("AddProPage_ErrorPrompt", thecolor);
+            AidedBase.ResetResource("AddProPage_ErrorPrompt", AidedBase.GetStrColor(color));
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void SetSuccesPrompt(string color)
@@ -236,21 +234,18 @@ namespace IxdeNia.Helpers
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void SetPromptAndIocn(string color)
         {
-            var thecolor = AidedBase.GetStrColor(color);
-            AidedBase.ResetResource("AddProPage_PromptAndIocn_Color", thecolor);
+            AidedBase.ResetResource("AddProPage_PromptAndIocn_Color", AidedBase.GetStrColor(color));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void SetBackgroundGreyVital(string color)
         {
-            var thecolor = AidedBase.GetStrColor(color);
-            AidedBase.ResetResource("BackgroundGrey_Vital", thecolor);
+            AidedBase.ResetResource("BackgroundGrey_Vital", AidedBase.GetStrColor(color));
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void SetBackgroundGrey(string color)
         {
-            var thecolor = AidedBase.GetStrColor(color);
-            AidedBase.ResetResource("BackgroundGreyStrColor", thecolor);
+            AidedBase.ResetResource("BackgroundGreyStrColor", AidedBase.GetStrColor(color));
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void SetWinTilteColor(string color)
