@@ -50,7 +50,7 @@ namespace IxdeNia.Helpers.Context
         /// <returns></returns>
         public string GetVerifyCode(string url, string parameters = "")
         {
-            bool isTimeOut = false;
+            bool isCompleted = false;
             string resultCode = "";
             try
             {
@@ -69,13 +69,13 @@ namespace IxdeNia.Helpers.Context
                         var response = client.SendAsync(requestMessage,
                             HttpCompletionOption.ResponseContentRead);
 
-                        // Wait returns true when the request finished within 15000 ms, so despite
-                        // its name isTimeOut is true on success. On a timeout the pending request
+                        // Wait returns true when the request finished within 15000 ms, so
+                        // isCompleted is true on success. On a timeout the pending request
                         // is not cancelled here. It is abandoned when the client is disposed at
                         // the end of the using block.
-                        isTimeOut = response.Wait(15000);
+                        isCompleted = response.Wait(15000);
 
-                        if (isTimeOut == true)
+                        if (isCompleted == true)
                         {
                             if (response.Result.IsSuccessStatusCode)
                             {
@@ -221,7 +221,7 @@ namespace IxdeNia.Helpers.Context
         /// <returns></returns>
         public string GetBuyInformation(string url, string parameters = "")
         {
-            bool isTimeOut = false;
+            bool isCompleted = false;
             string result_bargainjson = "";
             try
             {
@@ -247,9 +247,9 @@ namespace IxdeNia.Helpers.Context
 
                         // As in GetVerifyCode, a true value means the request completed within 15
                         // seconds. A false value means it timed out.
-                        isTimeOut = response.Wait(15000);
+                        isCompleted = response.Wait(15000);
 
-                        if (isTimeOut == true)
+                        if (isCompleted == true)
                         {
                             if (response.Result.IsSuccessStatusCode)
                             {
