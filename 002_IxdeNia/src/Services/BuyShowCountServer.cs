@@ -65,18 +65,17 @@ namespace IxdeNia.Services
 
             // Reads the executable of the current process, so the version is the host app's, not
             // this library's.
-            var path = Process.GetCurrentProcess().MainModule.FileName;
-            nodeFilePath = path;
+            nodeFilePath = Process.GetCurrentProcess().MainModule.FileName;
 
             try
             {
                 if (File.Exists(nodeFilePath)) 
                 {
-                    var obj = FileVersionInfo.GetVersionInfo(nodeFilePath);
+                    var versionInfo = FileVersionInfo.GetVersionInfo(nodeFilePath);
                     // ProductVersion may be null when the file has no version resource, which
                     // skips the report.
-                    appVersion = obj?.ProductVersion;
-                };             
+                    appVersion = versionInfo?.ProductVersion;
+                }
 
             }
             catch (Exception ex)
