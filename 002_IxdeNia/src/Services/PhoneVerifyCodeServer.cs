@@ -112,7 +112,7 @@ namespace IxdeNia.Services
                 
                 string url = "";
 
-                string data = "";
+                string param = "";
 
                 string result = "";
                 
@@ -122,9 +122,9 @@ namespace IxdeNia.Services
 
                 url = IxdeNia.Helpers.Context.AidedBase.GetHttpUrlStitchCommon(address);
 
-                data = IxdeNia.Helpers.Context.AidedBase.GetHttpPatamenter(_paramenter);
+                param = IxdeNia.Helpers.Context.AidedBase.GetHttpPatamenter(_paramenter);
 
-                result = new HttpHelperBase().GetVerifyCode(url, data);
+                result = new HttpHelperBase().GetVerifyCode(url, param);
                 
                 // This specific reply is checked before the empty check. It gets its own message
                 // and analytics reason, while the shared status code is the same as for an empty

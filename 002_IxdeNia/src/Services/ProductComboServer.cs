@@ -76,24 +76,24 @@ namespace IxdeNia.Services
                     }
                 }
 
-                HttpHelperBase paramBase = new HttpHelperBase();
+                HttpHelperBase http = new HttpHelperBase();
 
                 _paramenter.Add(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(8074), pid.ToString());
 
                 // The second parameter is always sent as "1".
                 _paramenter.Add(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(8084), 1.ToString());
                 
-                string data = IxdeNia.Helpers.Context.AidedBase.GetHttpUrlStitch(address);
+                string url = IxdeNia.Helpers.Context.AidedBase.GetHttpUrlStitch(address);
 
                 string param = IxdeNia.Helpers.Context.AidedBase.GetHttpPatamenter(_paramenter);
 
-                string result = paramBase.GetProduct(data, param);
+                string result = http.GetProduct(url, param);
 
                 // One retry on an empty reply. If the second reply is also empty, the list stays
                 // empty.
                 if (string.IsNullOrEmpty(result))
                 {
-                    result = paramBase.GetProduct(data, param);
+                    result = http.GetProduct(url, param);
                 }
 
                 if (!string.IsNullOrEmpty(result))
