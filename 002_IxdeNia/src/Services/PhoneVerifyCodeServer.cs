@@ -161,7 +161,7 @@ namespace IxdeNia.Services
 
                 // Success only when the status equals this one value. Any other status, including
                 // an empty one, counts as failure.
-                _getVerifyCodeSuccess = statusCode == vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(3148) ? true : false;
+                _getVerifyCodeSuccess = statusCode == vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(3148);
 
                 // A missing status is reported here and again in the failure branch below, so
                 // analytics gets two reasons for it.

@@ -70,7 +70,7 @@ namespace IxdeNia.ViewModels
         /// <summary>
         /// The banner area is shown only when a banner image is configured.
         /// </summary>
-        public bool ImageControl => TSResourceResetHelper.OrderPriceWinBanner == null ? false : true;
+        public bool ImageControl => TSResourceResetHelper.OrderPriceWinBanner != null;
         /// <summary>
         /// 接受协议
         /// </summary>
