@@ -238,7 +238,7 @@ namespace IxdeNia.ViewModels
             {
                 // Entry logging happens only when a logger is set. The statistics call below runs
                 // either way.
-                if (AidedBase.LogProt is { } o) o.Info($"{nameof(ActivationAndOrderDetailViewModel)}=>{nameof(ActivationFailedRetry)}");
+                if (AidedBase.LogProt is { } log) log.Info($"{nameof(ActivationAndOrderDetailViewModel)}=>{nameof(ActivationFailedRetry)}");
 
                 GAHelpers.GARegistAgainTimes();
 
@@ -299,7 +299,7 @@ namespace IxdeNia.ViewModels
         {
             try
             {
-                if (AidedBase.LogProt is { } o) o.Info($"{nameof(CopyOrderInformation)}");
+                if (AidedBase.LogProt is { } log) log.Info($"{nameof(CopyOrderInformation)}");
 
                 GAHelpers.GACopyButtonClicks();
 
@@ -319,7 +319,7 @@ namespace IxdeNia.ViewModels
             }
             catch (Exception ex)
             {
-                if (AidedBase.LogProt is { } o) o.Error($"{nameof(ActivationAndOrderDetailViewModel)}=>{nameof(ActivationRegisterLoad)}", ex);
+                if (AidedBase.LogProt is { } log) log.Error($"{nameof(ActivationAndOrderDetailViewModel)}=>{nameof(ActivationRegisterLoad)}", ex);
             }
         });
 
@@ -416,7 +416,7 @@ namespace IxdeNia.ViewModels
             {
                 // Runs for the automatic activation started from InitOrderDetail as well as for
                 // any direct call.
-                if (AidedBase.LogProt is { } o) o.Info($"{nameof(ActivationAndOrderDetailViewModel)}=>{nameof(ActivationRegisterLoad)} 自动注册了");
+                if (AidedBase.LogProt is { } log) log.Info($"{nameof(ActivationAndOrderDetailViewModel)}=>{nameof(ActivationRegisterLoad)} 自动注册了");
 
                 DateTime time = DateTime.Now;
 
