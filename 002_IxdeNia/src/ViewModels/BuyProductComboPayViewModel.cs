@@ -467,8 +467,8 @@ namespace IxdeNia.ViewModels
                         GAHelpers.GAPayGoodsInfo(AidedBase.HttpComboGA);
                         // PlatformType 1 is reported as an Alipay scan payment, and any other
                         // value as a WeChat scan payment.
-                        bool flag = PayYesOrderDetailSever.OrderInformation != null && PayYesOrderDetailSever.OrderInformation.PlatformType == 1;
-                        GAHelpers.GAPaymentMethodOfSuc(flag ? "AliPayScanCodePay" : "WeChatScanCodePay");
+                        bool isAlipay = PayYesOrderDetailSever.OrderInformation != null && PayYesOrderDetailSever.OrderInformation.PlatformType == 1;
+                        GAHelpers.GAPaymentMethodOfSuc(isAlipay ? "AliPayScanCodePay" : "WeChatScanCodePay");
                         GAHelpers.GAPaySucTime(_dateTime);
                         DestroyTimerResource();
                         // Closing the window and opening the order dialog touch WPF objects, so
@@ -514,26 +514,26 @@ namespace IxdeNia.ViewModels
             {
                 return;
             }
-            bool flag = false;
-            bool flag2 = false;
+            bool hasAlipay = false;
+            bool hasWechat = false;
             foreach (var item in payment)
             {
                 if (item.Type == 2)
                 {
-                    flag = true;
+                    hasAlipay = true;
                 }
                 if (item.Type == 1)
                 {
-                    flag2 = true;
+                    hasWechat = true;
                 }
             }
             // When both types are present, or neither, neither branch runs and the text stays as
             // it was.
-            if (flag && !flag2)
+            if (hasAlipay && !hasWechat)
             {
                 PaymentMethodsText = Application.Current.TryFindResource("BuyProduct_OnlyAliPay").ToString();
             }
-            if (!flag && flag2)
+            if (!hasAlipay && hasWechat)
             {
                 PaymentMethodsText = Application.Current.TryFindResource("BuyProduct_OnlyWeChat").ToString();
             }
