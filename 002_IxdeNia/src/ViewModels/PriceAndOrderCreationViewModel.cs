@@ -285,12 +285,12 @@ namespace IxdeNia.ViewModels
         /// <summary>
         /// 当前所在列表页
         /// </summary>
-        private int _urrentListPage = AidedBase.CurrentGoodsPage;
+        private int _currentListPage = AidedBase.CurrentGoodsPage;
 
         public int CurrentListPage
         {
-            get => _urrentListPage;
-            set { _urrentListPage = value; OnPropertyChanged("CurrentListPage"); }
+            get => _currentListPage;
+            set { _currentListPage = value; OnPropertyChanged("CurrentListPage"); }
         }
         private bool _listPageBtnIsEnabled = true;
         /// <summary>
@@ -467,9 +467,9 @@ namespace IxdeNia.ViewModels
         /// <summary>
         /// 产品列表页两侧的按钮切换
         /// </summary>
-        public RelayCommand OrderPageChooseLeft => new RelayCommand(OrderPageBarChia);
+        public RelayCommand OrderPageChooseLeft => new RelayCommand(OrderPageBarLeft);
 
-        public RelayCommand OrderPageChooseRight => new RelayCommand(OrderPageBarChib);
+        public RelayCommand OrderPageChooseRight => new RelayCommand(OrderPageBarRight);
         /// <summary>
         /// 产品列表页的点击翻页，指针标的翻页
         /// </summary>
@@ -615,7 +615,7 @@ namespace IxdeNia.ViewModels
         /// <summary>
         /// 产品列表左侧按钮，跳转至前一页
         /// </summary>
-        private void OrderPageBarChia()
+        private void OrderPageBarLeft()
         {
             AidedBase.LogProt?.Info("OrderPageChooseLeft", null);
             GAHelpers.GAScrollLeftClicks();
@@ -635,7 +635,7 @@ namespace IxdeNia.ViewModels
         /// <summary>
         /// 产品列表右侧按钮，跳转至下一页
         /// </summary>
-        private void OrderPageBarChib()
+        private void OrderPageBarRight()
         {
             AidedBase.LogProt?.Info("OrderPageChooseRight", null);
             GAHelpers.GAScrollRightClicks();
