@@ -493,9 +493,8 @@ namespace IxdeNia.ViewModels
         public RelayCommand<TextBox> MouseLeftBut => new RelayCommand<TextBox>(p =>
         {
             // Clearing focus first makes the later Focus call count as a real focus change.
-            TextBox tb = p;
             Keyboard.ClearFocus();
-            tb.Focus();
+            p.Focus();
         });
         /// <summary>
         /// 手机号输入框失去焦点事件
@@ -707,11 +706,11 @@ namespace IxdeNia.ViewModels
                     // The shift is split into 8 steps 30 ms apart, about a quarter of a second.
                     // Each step runs on the dispatcher because CurrentMargin is bound to the view
                     // and this loop runs on a worker thread.
-                    double num = margin / 8d;
+                    double step = margin / 8d;
                     for (int i = 0; i < 8; i++)
                     {
                         System.Threading.Thread.Sleep(30);
-                        Application.Current.Dispatcher.Invoke(() => { CurrentMargin = new Thickness(CurrentMargin.Left + num, 0, 0, 0); });
+                        Application.Current.Dispatcher.Invoke(() => { CurrentMargin = new Thickness(CurrentMargin.Left + step, 0, 0, 0); });
                     }
                     // The page state is updated only after the animation ends, so the next offset
                     // is measured from the page now shown. The paging buttons are disabled until
@@ -745,11 +744,11 @@ namespace IxdeNia.ViewModels
                 int margin = (p * 3 - _productListLenght > 0 ? _productListLenght - ((p - 1) * 3) + ((p - _currentPage - 1) * 3) : (p - _currentPage) * 3) * _marginNumber;
                 Task.Factory.StartNew(() =>
                 {
-                    double num = margin / 8d;
+                    double step = margin / 8d;
                     for (int i = 0; i < 8; i++)
                     {
                         System.Threading.Thread.Sleep(30);
-                        Application.Current.Dispatcher.Invoke(() => { CurrentMargin = new Thickness(CurrentMargin.Left - num, 0, 0, 0); });
+                        Application.Current.Dispatcher.Invoke(() => { CurrentMargin = new Thickness(CurrentMargin.Left - step, 0, 0, 0); });
                     }
                     IsLeftSwitch = true;
                     CurrentListPage = p - 1;
