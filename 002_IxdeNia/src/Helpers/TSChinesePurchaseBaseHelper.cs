@@ -101,8 +101,7 @@ namespace IxdeNia.Helpers
         {
             // The result is nullable because ShowDialog returns bool?; it stays null until the
             // window closes.
-            bool? dia = null;
-            bool flag = false;
+            bool? result = null;
             // The log line records which message the form shows; the default opens the user
             // agreement and privacy policy text.
             AidedBase.LogProt?.Info(nameof(TSChinesePurchaseBaseHelper) + @".ShowMassageDialog【" + select);
@@ -117,11 +116,10 @@ namespace IxdeNia.Helpers
             win.Owner = window;
             win.WindowStartupLocation = WindowStartupLocation.CenterOwner;
             CommonAttribute.SetCornerRadius(win, TSResourceResetHelper.WinCornerRadius);
-            dia = win.ShowDialog();
-            flag = true;
+            result = win.ShowDialog();
             // Returns true only when the dialog result is exactly true; a false or null result
             // (window closed without a choice) gives false.
-            return dia == flag;
+            return result == true;
         }
 
         /// <summary>获取程序集版本</summary>
