@@ -75,11 +75,11 @@ namespace IxdeNia.Helpers
                     "TS.Button",
                     "TS.UserAct"
                 };
-                foreach (var pullName in allSource)
+                foreach (var dictionaryName in allSource)
                 {
                     // A pack path into the IxdeNia assembly. For example, "TS.Buy" becomes
                     // "/IxdeNia;component/Language/ChineseStyle/TS.Buy.xaml".
-                    var uri = new Uri(@"/IxdeNia;component/Language/ChineseStyle/" + pullName + ".xaml",
+                    var uri = new Uri(@"/IxdeNia;component/Language/ChineseStyle/" + dictionaryName + ".xaml",
                         UriKind.RelativeOrAbsolute);
                     Application.Current.Resources.MergedDictionaries.Add(new ResourceDictionary
                     {

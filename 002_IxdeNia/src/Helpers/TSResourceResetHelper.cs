@@ -101,25 +101,25 @@ namespace IxdeNia.Helpers
         internal static CornerRadius WinCornerRadius { get; private set; } = new CornerRadius(5);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetWinCornerRadius(CornerRadius num)
+        internal static void SetWinCornerRadius(CornerRadius radius)
         {
-            WinCornerRadius = num;
+            WinCornerRadius = radius;
         }
 
         internal static CornerRadius TextboBoxCornerRadius { get; private set; } = new CornerRadius(5);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetTextboBoxCornerRadius(CornerRadius num)
+        internal static void SetTextboBoxCornerRadius(CornerRadius radius)
         {
-            TextboBoxCornerRadius = num;
+            TextboBoxCornerRadius = radius;
         }
 
         internal static CornerRadius ButtonCornerRadius { get; private set; } = new CornerRadius(5);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetButtonCornerRadius(CornerRadius num)
+        internal static void SetButtonCornerRadius(CornerRadius radius)
         {
-            ButtonCornerRadius = num;
+            ButtonCornerRadius = radius;
         }
 
 
@@ -130,9 +130,9 @@ namespace IxdeNia.Helpers
         internal static double TitleHeight { get; private set; } = 44;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetTitleHeight(double num)
+        internal static void SetTitleHeight(double height)
         {
-            TitleHeight = num;
+            TitleHeight = height;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -145,22 +145,22 @@ namespace IxdeNia.Helpers
 
         #endregion
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetComboCheckedStye(string bo)
+        internal static void SetComboCheckedStye(string text)
         {
             // bool.TryParse accepts "true" or "false" in any letter case, with surrounding white
             // space. Null, empty or any other text leaves ComboIsCheckedType unchanged and raises
             // no error.
-            if (bool.TryParse(bo, out var value))
+            if (bool.TryParse(text, out var value))
             {
                 AidedBase.ComboIsCheckedType = value;
             }
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetIsAcceptTerms(string bo)
+        internal static void SetIsAcceptTerms(string text)
         {
             // Same parsing rule as SetComboCheckedStye: unparsable or null input keeps the current
             // AcceptTerms value.
-            if (bool.TryParse(bo, out var value))
+            if (bool.TryParse(text, out var value))
             {
                 AidedBase.AcceptTerms = value;
             }
