@@ -114,7 +114,7 @@ namespace IxdeNia.Services {
                     }
 
                     //推广渠道
-                    string channel = IsAdvertisChannel();
+                    string channel = GetAdvertisChannel();
                     // The channel flags are added only when the local channel file yields a name.
                     if (!string.IsNullOrEmpty(channel)) {
                         _paramenter.Add("channel", channel);
@@ -186,17 +186,17 @@ namespace IxdeNia.Services {
         }
 
         /// <summary>
-        /// 是否推广渠道
+        /// 推广渠道
         /// </summary>
         /// <returns></returns>
-        private string IsAdvertisChannel() {
+        private string GetAdvertisChannel() {
             try {
                 var fileName = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "cdir");
                 if (File.Exists(fileName)) {
-                    var fileInfo = new FileStream(fileName, FileMode.Open);
+                    var stream = new FileStream(fileName, FileMode.Open);
                     // The file is read as GBK unless a byte order mark says otherwise.
-                    string fileText = new StreamReader(fileInfo, Encoding.GetEncoding("gbk"), true).ReadToEnd();
-                    fileInfo.Close();
+                    string fileText = new StreamReader(stream, Encoding.GetEncoding("gbk"), true).ReadToEnd();
+                    stream.Close();
                     // Returns the file name without its extension from the last path in the text,
                     // e.g. "C:\x\promo.exe" gives "promo". Text with no dot before the separator
                     // throws, and the catch below returns empty.
